@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty class with only a parameterless constructor.
+/// </summary>
+public class my_Classes
+{
+    public my_Classes() 
+    {
+    }
+}
