@@ -149,7 +149,7 @@ public class Animals_Manager : GameObj_Base {
 		}
 
 		// Every bus state past run_to_zoo is saved as 4, so a reload never resumes mid-visit.
-		if (Visitors_Manager.insta.e_bus_state == Visitors_Manager.EBus._wait) {
+		if (Visitors_Manager.insta.e_bus_state == Visitors_Manager.EBus.first_run) {
 			PlayerPrefs.SetInt (Global.str_Bus_state, 0);
 		} else if (Visitors_Manager.insta.e_bus_state == Visitors_Manager.EBus.run_to_zoo) {
 			PlayerPrefs.SetInt (Global.str_Bus_state, 1);

@@ -142,3 +142,11 @@ public enum ETargetSide
     up,
     down
 }
+
+[Serializable]
+public enum E11Obstacle
+{
+    food,
+    obstacle,
+    bush
+}

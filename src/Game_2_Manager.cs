@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Extensions;
 
 /// <summary>
 /// Bear game manager: it spawns bees on a timer that shrinks over time, mixes in big bees at

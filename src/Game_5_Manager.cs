@@ -308,7 +308,7 @@ public class Game_5_Manager : Game_Manager
         if (Fingers_Manager.insta.m_Finger_Touch.Obj.activeSelf)
             Fingers_Manager.insta.m_Finger_Touch.Obj.SetActive(false);
         // i_MonkeyCountAll is the total caught over all levels, not just the last level.
-        Final_Panel_Manger.insta.StartPanel(this, m_Player.i_Coin_taken, true, i_MonkeyCountAll, 3, false);
+        Final_Panel_Manger.insta.StartPanel(this, m_Player.i_Coin_taken, true, i_MonkeyCountAll, 3, false, 0);
     }
 
     /// <summary>

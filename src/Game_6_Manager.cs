@@ -293,7 +293,7 @@ public class Game_6_Manager : Game_Manager
         if (Fingers_Manager.insta.m_Finger_Touch.Obj.activeSelf)
             Fingers_Manager.insta.m_Finger_Touch.Obj.SetActive(false);
         // The score is the road's distance from origin in whole units.
-        Final_Panel_Manger.insta.StartPanel(this, m_Rhino.i_Coin_taken, true, (int)Mathf.Abs((m_Road.position.x)));
+        Final_Panel_Manger.insta.StartPanel(this, m_Rhino.i_Coin_taken, true, (int)Mathf.Abs((m_Road.position.x)), 0, false, 0);
     }
 
     public override void Complite(string _string, bool _value)

@@ -91,7 +91,7 @@ public class Game_7_Manager : Game_Manager
 
 		for (int i = 0; i < m_Generator.m_Obstacles.Length; i++) 
 		{
-			if (m_Generator.m_Obstacles [i]._name == ECollor.green) 
+			if (m_Generator.m_Obstacles [i]._name == EG7Obstacle.leaf_solid) 
 			{
 				for (int j = 0; j < m_Generator.m_Obstacles [i]._obstacles.Length; j++) 
 				{

@@ -84,7 +84,7 @@ public class MovePointToPoint : GameObj_Base
 		}
 		transf.position = pos2;
 		
-		if (a_EndSound != ESound.null_sound)
+		if (a_EndSound != ESound.s_None)
 			SoundManager.insta.PlaySound(a_EndSound);
 		if (m_script_at_end != null) 
 			m_script_at_end.Complite();

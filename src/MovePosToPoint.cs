@@ -42,7 +42,7 @@ public class MovePosToPoint : GameObj_Base
 	{
 		b_Busy 				= true;
 		yield return new WaitForSeconds(_delay);
-		if (_soundStart != ESound.null_sound)
+		if (_soundStart != ESound.s_None)
 			SoundManager.insta.PlaySound(_soundStart);
 		i_Coins_Count		= _Coins;
 		m_Start_Pos			= _startPos;

@@ -92,7 +92,7 @@ public class TimeScale : GameObj_Base {
 
     IEnumerator ScalingTransf(AnimationCurve _curve)
     {
-        if (a_StartSound != ESound.s_none) SoundManager.insta.PlaySound(a_StartSound);
+        if (a_StartSound != ESound.s_None) SoundManager.insta.PlaySound(a_StartSound);
         transf.localScale = v_Current_Scale;
         for (float t = 0; t < 1; )
         {

@@ -115,7 +115,7 @@ public class UI_Button_Move : GameObj_Base {
             if (!b_snd_moveOn && t >= f_time_moveOn_snd)
             {
                 b_snd_moveOn = true;
-                if (a_On_sound != ESound.s_none) SoundManager.insta.PlaySound(a_On_sound);
+                if (a_On_sound != ESound.s_None) SoundManager.insta.PlaySound(a_On_sound);
                 else SoundManager.insta.PlaySound(a_On_sound_2);
             }
             yield return null;
@@ -138,7 +138,7 @@ public class UI_Button_Move : GameObj_Base {
         if (m_col != null) m_col.enabled = false;
         transf.localPosition = screenPos;
         yield return new WaitForSeconds(f_startDelay);
-        if (a_Off_sound != ESound.s_none) SoundManager.insta.PlaySound(a_Off_sound);
+        if (a_Off_sound != ESound.s_None) SoundManager.insta.PlaySound(a_Off_sound);
         else SoundManager.insta.PlaySound(a_Off_sound_2);
         for (float t = 0; t < 1; )
         {

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-public enum ENeeds_Type {_food, _cleaning, _remont}
 
 /// <summary>
 /// One need bar (food, cleaning or repair) of an animal; the value runs 0..99 and drains over time.
@@ -98,7 +97,7 @@ public class scr_Need_Bar : GameObj_Base {
 
 			// Money is taken through the coin animation, and the refill happens later in Complite,
 			// not here.
-			Coin_Manager.insta.StartCoins (true, false, transf, 3, -i_Cost, 0.25f, this);
+			Coin_Manager.insta.StartCoins (true, false, transf, 3, -i_Cost, 0.25f, this, null, ESound.s_None);
 
 			m_Animal_Script.b_Need_Check = true;
 
