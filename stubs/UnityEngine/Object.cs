@@ -57,6 +57,7 @@ namespace UnityEngine
             transform.m_gameObject = this;
             m_components.Add(transform);
             Engine.s_objects.Add(this);
+            Engine.Added(transform);
         }
 
         public bool activeSelf { get { return m_active; } }
