@@ -237,6 +237,9 @@ namespace ZooHost
             Ui.but_BackToMenu = Move("Back", -2.4f, 1.3f, true, -0.6f, 0.4f, true);
             Ui.m_coin_Shop = Move("CoinShop", 2.2f, 1.3f, true, 0.8f, -0.6f, true);
             Ui.m_Bus_Progressor = Move("BusProgress", 0, 1.35f, false, 0.5f, -0.25f, true);
+            // A screen sends Back away as it switches and the next calls it back in the middle of
+            // the fade (0.75 s): by then it must have begun to leave, or it stays away.
+            Ui.but_BackToMenu.f_startDelay = 0.25f;
             BackButton = B.Button(Ui.but_BackToMenu.gameObject, null, "BackButton");
             Sm.m_Back_Button = BackButton;
         }

@@ -188,6 +188,13 @@ public class Animals_Manager : GameObj_Base {
 		}
 	}
 
+	private void OnApplicationPause(bool _pause) {
+
+		if (_pause) {
+			SaveAnimalsProgress ();
+		}
+	}
+
 	private void LateUpdate() {
 
 		float _dt = Find.dt;

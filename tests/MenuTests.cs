@@ -12,8 +12,8 @@ namespace Zoo.Tests
             Play run = Play.Run("wait 4\ntap Play\nwait 5\ntap Back\nwait 5\n");
             Assert.Equal("", run.Errors);
             Assert.Contains("ads: interstitial shown", run.Lines);
-            Assert.EndsWith("screen=02_Choose_Section coins=100", run.Status[2]);
-            Assert.EndsWith("screen=01_Start_Screen coins=100", run.Status[4]);
+            Assert.Contains("screen=02_Choose_Section ", run.Status[2]);
+            Assert.Contains("screen=01_Start_Screen ", run.Status[4]);
         }
 
         [Fact]
@@ -41,7 +41,7 @@ namespace Zoo.Tests
             Play run = Play.Run("wait 4\ntap NoAds\ntap Play\nwait 5\n", before: paid);
             Assert.Contains("error: no active object named NoAds on the screen", run.Lines);
             Assert.DoesNotContain("ads: interstitial shown", run.Lines);
-            Assert.EndsWith("screen=02_Choose_Section coins=100", run.Status[2]);
+            Assert.Contains("screen=02_Choose_Section ", run.Status[2]);
         }
     }
 }

@@ -10,7 +10,7 @@ namespace Zoo.Tests
             Play run = Play.Run("wait 4\n");
             Assert.Contains("prefs str_money = 100", run.Lines);
             Assert.Equal("t=4.00 screen=01_Start_Screen coins=100", run.Status[0]);
-            Assert.Single(run.Prefs(), p => p.Key.StartsWith("animal_") && p.Value == "y999999");
+            Assert.Single(run.Lines, l => l.StartsWith("prefs animal_") && l.EndsWith(" = y999999"));
             Assert.Equal("", run.Errors);
 
             Play again = Play.Run("wait 1\n", run.PrefsFile);

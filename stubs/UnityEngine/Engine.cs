@@ -182,10 +182,11 @@ namespace UnityEngine
             if (m != null) Invoke(c, m, new object[] { arg });
         }
 
+        /// <summary>Messages are not sent to an inactive object.</summary>
         internal static void SendMessage(GameObject go, string name, object value, bool hasValue, SendMessageOptions options)
         {
             bool received = false;
-            foreach (Component c in go.m_components.ToArray())
+            if (go.activeInHierarchy) foreach (Component c in go.m_components.ToArray())
             {
                 if (!(c is MonoBehaviour)) continue;
                 MethodInfo m = (hasValue ? FindMethod(c.GetType(), name, 1) : null) ?? FindMethod(c.GetType(), name, 0);
@@ -225,7 +226,7 @@ namespace UnityEngine
         {
             if (!owner.gameObject.activeInHierarchy)
             {
-                Debug.Log("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                Debug.Log("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
             Coroutine c = new Coroutine { m_owner = owner, m_routine = routine, m_name = name };
