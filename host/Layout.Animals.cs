@@ -75,28 +75,9 @@ namespace ZooHost
             List<map_Visitor> guests = new List<map_Visitor>();
             foreach (map_Visitor v in Resources.FindObjectsOfTypeAll<map_Visitor>())
             {
-                string name = "Guest_" + v.i_visitor_number;
-                map_Visitor g = Make<map_Visitor>(name, m.transform);
-                g.i_visitor_number = v.i_visitor_number;
+                map_Visitor g = Walker("Guest_" + v.i_visitor_number, m.transform, v.i_visitor_number);
                 g.m_Volier = m;
-                g.b_CheckGotoNode = false;
                 g.f_Move_Speed = 0.4f;
-                g.m_Move_Points = new Transform[0];
-                g.m_Body = B.Go(name + "_Body", g.transform).transform;
-                GameObject Side(string side)
-                {
-                    GameObject o = B.Go(name + "_" + side, g.m_Body);
-                    B.Sprite(o);
-                    o.AddComponent<Animator>();
-                    return o;
-                }
-                g.m_Obj_Back = Side("Back");
-                g.m_Obj_Front = Side("Front");
-                g.m_Obj_Side = Side("Side");
-                g.m_animatorBack = g.m_Obj_Back.GetComponent<Animator>();
-                g.m_animatorFront = g.m_Obj_Front.GetComponent<Animator>();
-                g.m_animatorSide = g.m_Obj_Side.GetComponent<Animator>();
-                g.m_sprites = g.m_Body.GetComponentsInChildren<SpriteRenderer>(true);
                 guests.Add(g);
             }
             m.m_Visitors = guests.ToArray();

@@ -41,13 +41,11 @@ namespace ZooHost
             m.m_Fontan_Audio.loop = true;
 
             // The animals drawn on the map, by game number - 1, three to a section.
-            string[] animals = { "Cheetah", "Bear", "Lion", "Elephant", "Monkeys", "Rhino", "Frog", "Penguin", "Dolphin", "Turtle", "Snake", "Crocodile" };
-            int[] section = { 4, 4, 4, 3, 3, 3, 1, 2, 2, 2, 1, 1 };
             int[] placed = new int[4];
-            for (int i = 0; i < animals.Length; i++)
+            for (int i = 0; i < AnimalNames.Length; i++)
             {
-                Vector2 c = centre[section[i] - 1];
-                GameObject a = B.Go("OnMap_" + animals[i], m.transform, c.x - 0.6f + 0.6f * placed[section[i] - 1]++, c.y - 0.1f, -0.1f);
+                Vector2 c = centre[AnimalSection[i] - 1];
+                GameObject a = B.Go("OnMap_" + AnimalNames[i], m.transform, c.x - 0.6f + 0.6f * placed[AnimalSection[i] - 1]++, c.y - 0.1f, -0.1f);
                 B.Sprite(a);
                 AnimalsOnMap.Add(a);
             }
@@ -124,29 +122,33 @@ namespace ZooHost
             v.m_Visitors = new map_Visitor[6];
             for (int i = 0; i < v.m_Visitors.Length; i++)
             {
-                string name = "Visitor_" + (i + 1);
-                map_Visitor p = Make<map_Visitor>(name, v.transform);
-                p.i_visitor_number = i + 1;
-                p.b_CheckGotoNode = true;
-                p.m_Move_Points = new Transform[0];
-                p.m_Body = B.Go(name + "_Body", p.transform).transform;
-                GameObject Side(string side, bool on)
-                {
-                    GameObject g = B.Go(name + "_" + side, p.m_Body);
-                    B.Sprite(g);
-                    g.AddComponent<Animator>();
-                    g.SetActive(on);
-                    return g;
-                }
-                p.m_Obj_Back = Side("Back", false);
-                p.m_Obj_Front = Side("Front", true);
-                p.m_Obj_Side = Side("Side", false);
-                p.m_animatorBack = p.m_Obj_Back.GetComponent<Animator>();
-                p.m_animatorFront = p.m_Obj_Front.GetComponent<Animator>();
-                p.m_animatorSide = p.m_Obj_Side.GetComponent<Animator>();
-                p.m_sprites = p.m_Body.GetComponentsInChildren<SpriteRenderer>(true);
-                v.m_Visitors[i] = p;
+                v.m_Visitors[i] = Walker("Visitor_" + (i + 1), v.transform, i + 1);
+                v.m_Visitors[i].b_CheckGotoNode = true;
             }
+        }
+
+        /// <summary>A walking visitor: its body with back, front and side views, each animated.</summary>
+        static map_Visitor Walker(string name, Transform parent, int number)
+        {
+            map_Visitor p = Make<map_Visitor>(name, parent);
+            p.i_visitor_number = number;
+            p.m_Move_Points = new Transform[0];
+            p.m_Body = B.Go(name + "_Body", p.transform).transform;
+            GameObject Side(string side)
+            {
+                GameObject g = B.Go(name + "_" + side, p.m_Body);
+                B.Sprite(g);
+                g.AddComponent<Animator>();
+                return g;
+            }
+            p.m_Obj_Back = Side("Back");
+            p.m_Obj_Front = Side("Front");
+            p.m_Obj_Side = Side("Side");
+            p.m_animatorBack = p.m_Obj_Back.GetComponent<Animator>();
+            p.m_animatorFront = p.m_Obj_Front.GetComponent<Animator>();
+            p.m_animatorSide = p.m_Obj_Side.GetComponent<Animator>();
+            p.m_sprites = p.m_Body.GetComponentsInChildren<SpriteRenderer>(true);
+            return p;
         }
     }
 }
