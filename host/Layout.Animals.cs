@@ -78,6 +78,9 @@ namespace ZooHost
                 map_Visitor g = Walker("Guest_" + v.i_visitor_number, m.transform, v.i_visitor_number);
                 g.m_Volier = m;
                 g.f_Move_Speed = 0.4f;
+                // Off: the map's home points are not on this walkway, so one sent to the exit
+                // walks off its end instead of pacing for a home point it never meets.
+                g.b_CheckGotoNode = false;
                 guests.Add(g);
             }
             m.m_Visitors = guests.ToArray();

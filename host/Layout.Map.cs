@@ -120,11 +120,7 @@ namespace ZooHost
             v.m_Bus_Icon_Transf = bar.bar_Bus_Icon;
 
             v.m_Visitors = new map_Visitor[6];
-            for (int i = 0; i < v.m_Visitors.Length; i++)
-            {
-                v.m_Visitors[i] = Walker("Visitor_" + (i + 1), v.transform, i + 1);
-                v.m_Visitors[i].b_CheckGotoNode = true;
-            }
+            for (int i = 0; i < v.m_Visitors.Length; i++) v.m_Visitors[i] = Walker("Visitor_" + (i + 1), v.transform, i + 1);
         }
 
         /// <summary>A walking visitor: its body with back, front and side views, each animated.</summary>
