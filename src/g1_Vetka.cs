@@ -37,7 +37,7 @@ public class g1_Vetka : GameObj_Base
 
 	public override void Init_AtStart()
 	{
-		m_Rotator.m_enabled = true;
+		m_Rotator.Play();
 	}
 
 
