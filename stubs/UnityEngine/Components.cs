@@ -26,7 +26,6 @@ namespace UnityEngine
         public Color color = Color.white;
         public Sprite sprite;
         public Vector2 size = Vector2.one;
-        public bool flipX;
     }
 
     public class MeshRenderer : Renderer { }
@@ -120,7 +119,6 @@ namespace UnityEngine
         public bool isPlaying { get { return m_playing && gameObject.activeInHierarchy; } }
         public void Play() { m_playing = true; }
         public void Stop() { m_playing = false; }
-        public void Clear() { }
     }
 
     public struct AnimatorStateInfo { }
@@ -132,18 +130,13 @@ namespace UnityEngine
     {
         public float speed = 1f;
         public string lastTrigger;
-        readonly Dictionary<string, object> m_params = new Dictionary<string, object>();
 
         public void SetTrigger(string name) { lastTrigger = name; }
-        public void SetBool(string name, bool value) { m_params[name] = value; }
-        public void SetFloat(string name, float value) { m_params[name] = value; }
-        public void Play(string stateName) { lastTrigger = stateName; }
     }
 
     public class Camera : Behaviour
     {
         static Camera s_main;
-        public bool orthographic = true;
         public float orthographicSize = 5f;
 
         /// <summary>The enabled camera tagged MainCamera.</summary>

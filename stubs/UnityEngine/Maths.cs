@@ -355,15 +355,6 @@ namespace UnityEngine
             return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
         }
 
-        // Approximate: equal when the squared distance of the components is below 1e-10.
-        public static bool operator ==(Color p, Color q)
-        {
-            float dr = p.r - q.r, dg = p.g - q.g, db = p.b - q.b, da = p.a - q.a;
-            return dr * dr + dg * dg + db * db + da * da < 1e-10f;
-        }
-
-        public static bool operator !=(Color p, Color q) { return !(p == q); }
-
         public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
     }
 
@@ -387,16 +378,10 @@ namespace UnityEngine
         {
             return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
         }
-
-        public bool Contains(Vector3 p)
-        {
-            return Contains(new Vector2(p.x, p.y));
-        }
     }
 
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
         public const float Deg2Rad = (float)(Math.PI / 180.0);
         public const float Rad2Deg = (float)(180.0 / Math.PI);
 
@@ -408,8 +393,6 @@ namespace UnityEngine
         public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
-        public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-        public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 
         // 1 for zero and positive numbers, -1 for negative ones.
         public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
@@ -441,11 +424,6 @@ namespace UnityEngine
             t -= (float)Math.Floor(t / p) * p;
             t = Clamp(t, 0f, p);
             return length - Math.Abs(t - length);
-        }
-
-        public static bool Approximately(float a, float b)
-        {
-            return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
         }
     }
 

@@ -234,14 +234,10 @@ namespace UnityEngine
         public RigidbodyConstraints2D constraints;
         public bool isKinematic;
 
-        public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
-
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
             velocity += force / mass * (mode == ForceMode2D.Impulse ? 1f : Time.deltaTime);
         }
-
-        public void AddTorque(float torque) { AddTorque(torque, ForceMode2D.Force); }
 
         public void AddTorque(float torque, ForceMode2D mode)
         {
@@ -268,7 +264,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public static Vector2 gravity = new Vector2(0, -9.81f);
+        static readonly Vector2 gravity = new Vector2(0, -9.81f);
         static HashSet<(Collider2D, Collider2D)> s_triggers = new HashSet<(Collider2D, Collider2D)>();
         static HashSet<(Collider2D, Collider2D)> s_contacts = new HashSet<(Collider2D, Collider2D)>();
 
@@ -356,7 +352,7 @@ namespace UnityEngine
             Transform t = rb.transform;
             t.position += (Vector3)(rb.velocity * dt);
             if ((rb.constraints & RigidbodyConstraints2D.FreezeRotation) == 0 && rb.angularVelocity != 0)
-                t.Rotate(new Vector3(0, 0, rb.angularVelocity * dt));
+                t.localRotation = t.localRotation * Quaternion.Euler(new Vector3(0, 0, rb.angularVelocity * dt));
 
             HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
             foreach (Collider2D mine in live)
