@@ -19,12 +19,13 @@ namespace Zoo.Tests
         [Fact]
         public void ScoreSiteAndTheUnpaidNoAdsAskTheSdkAndExitEndsTheApp()
         {
-            Play run = Play.Run("wait 4\ntap Score\ntap Site\ntap NoAds\nwait 1\ntap Nowhere\ntap Exit\nwait 2\ntap Play\n");
+            Play run = Play.Run("wait 4\ntap Score\ntap Site\ntap NoAds\nwait 1\ntap Nowhere\njump\ntap Exit\nwait 2\ntap Play\n");
             int rate = run.IndexOf("app: rate requested");
             int site = run.IndexOf("app: site requested", rate);
             int store = run.IndexOf("store: disableads not paid");
             Assert.True(rate > 0 && site > rate && store > 0);
             Assert.Contains("error: no active object named Nowhere on the screen", run.Lines);
+            Assert.Contains("error: not a command: jump", run.Lines);
             Assert.True(run.IndexOf("app: exit requested") > site);
             Assert.Equal(7, run.Status.Length);
             Assert.Equal("", run.Errors);
