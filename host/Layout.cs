@@ -17,8 +17,6 @@ namespace ZooHost
         public static Scene_Manager Sm;
         public static Transform SceneTr;
         public static UI_Manager Ui;
-        public static ButtonBase BackButton;
-        public static Transform ShopPoint;
 
         /// <summary>Filled by the animal screen and the map: equal length and order.</summary>
         public static readonly List<scr_Animal_Selector> Selectors = new List<scr_Animal_Selector>();
@@ -240,8 +238,7 @@ namespace ZooHost
             // A screen sends Back away as it switches and the next calls it back in the middle of
             // the fade (0.75 s): by then it must have begun to leave, or it stays away.
             Ui.but_BackToMenu.f_startDelay = 0.25f;
-            BackButton = B.Button(Ui.but_BackToMenu.gameObject, null, "BackButton");
-            Sm.m_Back_Button = BackButton;
+            Sm.m_Back_Button = B.Button(Ui.but_BackToMenu.gameObject, null, "BackButton");
         }
 
         /// <summary>The coin box in the shop button and the pool of flying coins.</summary>
@@ -249,7 +246,7 @@ namespace ZooHost
         {
             Coin_Manager c = Make<Coin_Manager>("Coins", SceneTr);
             Transform shop = Ui.m_coin_Shop.transform;
-            ShopPoint = c.m_Shop_Point = B.Go("ShopPoint", shop, 0, 0, -1).transform;
+            c.m_Shop_Point = B.Go("ShopPoint", shop, 0, 0, -1).transform;
             GameObject icon = B.Go("CoinIcon", shop);
             B.Sprite(icon);
             c.m_Coin_Scale = B.Scaler(icon, B.Pulse(), B.Pulse());
