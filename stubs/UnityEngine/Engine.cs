@@ -33,7 +33,6 @@ namespace UnityEngine
 
     public static class Engine
     {
-        internal static readonly List<GameObject> s_objects = new List<GameObject>();
         static readonly List<Component> s_components = new List<Component>();
         static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
         static readonly Dictionary<(Type, string, int), MethodInfo> s_methods = new Dictionary<(Type, string, int), MethodInfo>();
@@ -56,17 +55,18 @@ namespace UnityEngine
         {
             s_loading = false;
             foreach (Component c in s_components.ToArray())
-            {
-                if (!c.gameObject.activeInHierarchy) continue;
-                Awake(c);
-                if (!(c is Behaviour b) || b.enabled) Enabled(c, true);
-            }
+                if (c.gameObject.activeInHierarchy) Wake(c);
         }
 
         internal static void Added(Component c)
         {
             s_components.Add(c);
-            if (s_loading || !c.gameObject.activeInHierarchy) return;
+            if (!s_loading && c.gameObject.activeInHierarchy) Wake(c);
+        }
+
+        /// <summary>Awake once, then OnEnable unless it is a disabled Behaviour.</summary>
+        static void Wake(Component c)
+        {
             Awake(c);
             if (!(c is Behaviour b) || b.enabled) Enabled(c, true);
         }

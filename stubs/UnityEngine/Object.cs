@@ -56,7 +56,6 @@ namespace UnityEngine
             transform = new Transform();
             transform.m_gameObject = this;
             m_components.Add(transform);
-            Engine.s_objects.Add(this);
             Engine.Added(transform);
         }
 

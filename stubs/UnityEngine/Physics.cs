@@ -311,11 +311,10 @@ namespace UnityEngine
             List<Collider2D> live = new List<Collider2D>();
             foreach (Collider2D c in Engine.Live<Collider2D>()) if (c.Live) live.Add(c);
             if (live.Count == 0 && s_triggers.Count == 0) return;
-            foreach (Rigidbody2D rb in Engine.Live<Rigidbody2D>())
-                if (!rb.isKinematic && rb.gameObject.activeInHierarchy) Move(rb, dt, live);
-
             Rigidbody2D[] bodies = new Rigidbody2D[live.Count];
             for (int i = 0; i < live.Count; i++) bodies[i] = live[i].attachedRigidbody;
+            foreach (Rigidbody2D rb in Engine.Live<Rigidbody2D>())
+                if (!rb.isKinematic && rb.gameObject.activeInHierarchy) Move(rb, dt, live, bodies);
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             List<(Collider2D, Collider2D)> entered = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < live.Count; i++)
@@ -344,7 +343,7 @@ namespace UnityEngine
             }
         }
 
-        static void Move(Rigidbody2D rb, float dt, List<Collider2D> live)
+        static void Move(Rigidbody2D rb, float dt, List<Collider2D> live, Rigidbody2D[] bodies)
         {
             rb.velocity += gravity * rb.gravityScale * dt;
             if ((rb.constraints & RigidbodyConstraints2D.FreezePositionX) != 0) rb.velocity.x = 0;
@@ -355,12 +354,14 @@ namespace UnityEngine
                 t.localRotation = t.localRotation * Quaternion.Euler(new Vector3(0, 0, rb.angularVelocity * dt));
 
             HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
-            foreach (Collider2D mine in live)
+            for (int i = 0; i < live.Count; i++)
             {
-                if (mine.isTrigger || mine.attachedRigidbody != rb) continue;
-                foreach (Collider2D other in live)
+                Collider2D mine = live[i];
+                if (mine.isTrigger || bodies[i] != rb) continue;
+                for (int j = 0; j < live.Count; j++)
                 {
-                    if (other.isTrigger || other.attachedRigidbody == rb || !mine.Overlaps(other)) continue;
+                    Collider2D other = live[j];
+                    if (other.isTrigger || bodies[j] == rb || !mine.Overlaps(other)) continue;
                     mine.Box(out Vector2 a0, out Vector2 a1);
                     other.Box(out Vector2 b0, out Vector2 b1);
                     float left = a1.x - b0.x, right = b1.x - a0.x, down = a1.y - b0.y, up = b1.y - a0.y;
