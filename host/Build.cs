@@ -55,6 +55,15 @@ namespace ZooHost
             return t;
         }
 
+        /// <summary>A trigger box of that size on the object.</summary>
+        public static BoxCollider2D Trigger(GameObject go, float w, float h)
+        {
+            BoxCollider2D c = go.AddComponent<BoxCollider2D>();
+            c.size = new Vector2(w, h);
+            c.isTrigger = true;
+            return c;
+        }
+
         public static BoxCollider Box(GameObject go, float w = 0.4f, float h = 0.4f)
         {
             BoxCollider b = go.AddComponent<BoxCollider>();

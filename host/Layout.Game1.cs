@@ -14,12 +14,6 @@ namespace ZooHost
             B.Set(Sm, "m_Game_1_manager", m);
             Transform root = m.transform;
             m.m_PS = new GameObject[0];
-            void Trigger(GameObject go, float w, float h)
-            {
-                BoxCollider2D c = go.AddComponent<BoxCollider2D>();
-                c.size = new Vector2(w, h);
-                c.isTrigger = true;
-            }
 
             // Tiles laid from their left edge; the collider's material names the layer (1 road ..
             // 5 back) for the detector. One spare tile in each pool.
@@ -62,13 +56,13 @@ namespace ZooHost
             g.m_Blinker.m_render = g.m_Animator.m_animations[0].m_Frames[0].GetComponent<SpriteRenderer>();
             g.m_Blinker.m_Color1 = Color.white;
             g.m_Blinker.m_Color2 = Color.red;
-            Trigger(g.gameObject, 0.5f, 0.25f);
+            B.Trigger(g.gameObject, 0.5f, 0.25f);
             g.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
             m.m_Gepard = g;
 
             // The detector at the left edge: hides what scrolls past and asks for the next tile.
             g1_road_detector d = Make<g1_road_detector>("G1_Road_Detector", root, -HalfWidth, 0);
-            Trigger(d.gameObject, 0.1f, 4);
+            B.Trigger(d.gameObject, 0.1f, 4);
             d.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
             d.m_master_manager = m;
             d.e_VerifySide = g1_road_detector.ESide.left;
@@ -85,7 +79,7 @@ namespace ZooHost
                 {
                     g1_Vetka b = Make<g1_Vetka>(name + "_" + i, o.transform, 4, y, 0.2f);
                     b.gameObject.tag = "Damager";
-                    Trigger(b.gameObject, 0.2f, 0.5f);
+                    B.Trigger(b.gameObject, 0.2f, 0.5f);
                     b.m_Rotator = Make<SinRotate>(name + "_" + i + "_Branch", b.transform);
                     B.Sprite(b.m_Rotator.gameObject);
                     b.m_Rotator.zAmpl = 5;
@@ -110,7 +104,7 @@ namespace ZooHost
             {
                 g1_Bird b = Make<g1_Bird>("G1_Bird_" + i, o.transform, 4, 0, 0.1f);
                 b.gameObject.tag = "Damager";
-                Trigger(b.gameObject, 0.3f, 0.3f);
+                B.Trigger(b.gameObject, 0.3f, 0.3f);
                 b.m_Body = B.Go("G1_Bird_" + i + "_Body", b.transform).transform;
                 b.m_Blinker = b.m_Body.gameObject.AddComponent<SinColorBlinkers>();
                 b.m_Blinker.m_render = new[] { B.Sprite(b.m_Body.gameObject) };
@@ -130,7 +124,7 @@ namespace ZooHost
             {
                 g1_Coin c = Make<g1_Coin>("G1_Coin_" + i, coins, 4, 0, -0.5f);
                 c.gameObject.tag = "Target";
-                Trigger(c.gameObject, 0.2f, 0.2f);
+                B.Trigger(c.gameObject, 0.2f, 0.2f);
                 c.m_Animator = B.Anim(B.Go("G1_Coin_" + i + "_Body", c.transform), 4, EAnim.anim_Rotation);
                 o.m_Coins[i] = c;
             }

@@ -268,11 +268,17 @@ namespace ZooHost
         static void Games()
         {
             Game1();
-            for (int n = 2; n <= 12; n++)
-            {
-                string field = Array.Find(typeof(Scene_Manager).GetFields(), fi => fi.FieldType == typeof(GameObject) && fi.Name.StartsWith("m_Game_" + n + "_")).Name;
-                PlainGame(n, field, "m_Game_" + n + "_manager");
-            }
+            PlainGame(2, "m_Game_2_Gepard", "m_Game_2_manager");
+            PlainGame(3, "m_Game_3_Lion", "m_Game_3_manager");
+            PlainGame(4, "m_Game_4_Elephant", "m_Game_4_manager");
+            PlainGame(5, "m_Game_5_Monkeys", "m_Game_5_manager");
+            PlainGame(6, "m_Game_6_Rhino", "m_Game_6_manager");
+            PlainGame(7, "m_Game_7_Frog", "m_Game_7_manager");
+            PlainGame(8, "m_Game_8_Pinguin", "m_Game_8_manager");
+            PlainGame(9, "m_Game_9_Dolphin", "m_Game_9_manager");
+            PlainGame(10, "m_Game_10_Turtle", "m_Game_10_manager");
+            PlainGame(11, "m_Game_11_Snake", "m_Game_11_manager");
+            PlainGame(12, "m_Game_12_Croco", "m_Game_12_manager");
         }
     }
 }

@@ -12,10 +12,7 @@ namespace Zoo.Tests
         [Fact]
         public void RoundsEndOnABranchWithTheDistanceAndTheBestIsKeptAsRecord()
         {
-            // Owned when it is the animal a fresh start gives; else bought on the predators' screen.
-            bool free = Play.Run("wait 0.1\n").Lines.Contains("prefs animal_0 = y999999");
-            Play run = Play.Run("wait 4\ntap Play\nwait 6\ntap Section_4\nwait 4\n"
-                + (free ? "" : "tap Buy_1\nwait 1.5\ntap Popup_Buy\nwait 7\n") + "tap Play_1\nwait 12\n"
+            Play run = Play.Run(Play.ToGame(1) + "wait 12\n"
                 + "tap Panel_Replay\nwait 4.5\ntap 960 300\nwait 14\n"
                 + "tap Panel_Replay\nwait 12\ntap Panel_Exit\nwait 8\n");
             Assert.Equal("", run.Errors);

@@ -45,6 +45,17 @@ namespace Zoo.Tests
             return new Play { Output = output.ToString(), Errors = errors.ToString(), PrefsFile = prefs };
         }
 
+        /// <summary>The commands that take a fresh start with that seed to game n as a player goes:
+        /// the menu, the map, the animal's section, Buy_n and Popup_Buy unless it is the animal given
+        /// free, then Play_n.</summary>
+        public static string ToGame(int n, int seed = 1)
+        {
+            int section = n <= 3 ? 4 : n <= 6 ? 3 : n == 8 || n == 9 || n == 10 ? 2 : 1;
+            bool free = Run("wait 0.1\n", seed: seed).Lines.Contains("prefs animal_" + (n - 1) + " = y999999");
+            return "wait 4\ntap Play\nwait 6\ntap Section_" + section + "\nwait 4\n"
+                + (free ? "" : "tap Buy_" + n + "\nwait 1.5\ntap Popup_Buy\nwait 7\n") + "tap Play_" + n + "\n";
+        }
+
         /// <summary>The saved PlayerPrefs, as the file holds them.</summary>
         public Dictionary<string, string> Prefs()
         {
