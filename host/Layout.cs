@@ -276,7 +276,7 @@ namespace ZooHost
             PlainGame(7, "m_Game_7_Frog", "m_Game_7_manager");
             PlainGame(8, "m_Game_8_Pinguin", "m_Game_8_manager");
             PlainGame(9, "m_Game_9_Dolphin", "m_Game_9_manager");
-            PlainGame(10, "m_Game_10_Turtle", "m_Game_10_manager");
+            Game10();
             PlainGame(11, "m_Game_11_Snake", "m_Game_11_manager");
             PlainGame(12, "m_Game_12_Croco", "m_Game_12_manager");
         }

@@ -140,11 +140,10 @@ public class Game_10_Fish_Manager : GameObj_Base
             i_coint_count_max = Mathf.RoundToInt(Random.Range(v_coint_count_max.x, v_coint_count_max.y));
 
             f_coins_line.Clear();
-            // Free lanes add the value 0, so with the two halves the candidates are 0, z/2 and
-            // x/2, which stand for local x positions, not lane indexes.
-            if (v_Fish_Line.x == 0) f_coins_line.Add(v_Fish_Line.x);
-            if (v_Fish_Line.y == 0) f_coins_line.Add(v_Fish_Line.y);
-            if (v_Fish_Line.z == 0) f_coins_line.Add(v_Fish_Line.z);
+            // Free lanes add their lane's x; the two halves add 0 or 0.5, local x positions too.
+            if (v_Fish_Line.x == 0) f_coins_line.Add(m_Offset.x);
+            if (v_Fish_Line.y == 0) f_coins_line.Add(m_Offset.y);
+            if (v_Fish_Line.z == 0) f_coins_line.Add(m_Offset.z);
 
             f_coins_line.Add(v_Fish_Line.z / 2);
             f_coins_line.Add(v_Fish_Line.x / 2);
