@@ -268,7 +268,7 @@ namespace ZooHost
         static void Games()
         {
             Game1();
-            PlainGame(2, "m_Game_2_Gepard", "m_Game_2_manager");
+            Game2();
             PlainGame(3, "m_Game_3_Lion", "m_Game_3_manager");
             PlainGame(4, "m_Game_4_Elephant", "m_Game_4_manager");
             PlainGame(5, "m_Game_5_Monkeys", "m_Game_5_manager");
