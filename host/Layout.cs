@@ -272,7 +272,7 @@ namespace ZooHost
             PlainGame(3, "m_Game_3_Lion", "m_Game_3_manager");
             PlainGame(4, "m_Game_4_Elephant", "m_Game_4_manager");
             PlainGame(5, "m_Game_5_Monkeys", "m_Game_5_manager");
-            PlainGame(6, "m_Game_6_Rhino", "m_Game_6_manager");
+            Game6();
             PlainGame(7, "m_Game_7_Frog", "m_Game_7_manager");
             PlainGame(8, "m_Game_8_Pinguin", "m_Game_8_manager");
             PlainGame(9, "m_Game_9_Dolphin", "m_Game_9_manager");
