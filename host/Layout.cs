@@ -275,7 +275,7 @@ namespace ZooHost
             Game6();
             PlainGame(7, "m_Game_7_Frog", "m_Game_7_manager");
             PlainGame(8, "m_Game_8_Pinguin", "m_Game_8_manager");
-            PlainGame(9, "m_Game_9_Dolphin", "m_Game_9_manager");
+            Game9();
             Game10();
             PlainGame(11, "m_Game_11_Snake", "m_Game_11_manager");
             PlainGame(12, "m_Game_12_Croco", "m_Game_12_manager");

@@ -13,6 +13,7 @@ public class g9_road_detector : MonoBehaviour
     public Game_Manager m_master_manager;
     public ESide e_VerifySide; // проверяемая сторона
     public Transform m_DamagersParent;
+    public Transform m_TargetsParent;
 
     void OnTriggerExit2D(Collider2D col)
     {
@@ -38,6 +39,15 @@ public class g9_road_detector : MonoBehaviour
                 // turned off.
                 col.transform.parent.gameObject.SetActive(false);
                 if (m_DamagersParent != null) col.transform.parent.SetParent(m_DamagersParent);
+            }
+        } else if (col.CompareTag("Target"))
+        {
+            // A coin that went past, taken or not, goes back to its pool for the next gap.
+            if ((e_VerifySide == ESide.left && col.transform.position.x < transform.position.x) ||
+                (e_VerifySide == ESide.down && col.transform.position.y < transform.position.y))
+            {
+                col.gameObject.SetActive(false);
+                if (m_TargetsParent != null) col.transform.SetParent(m_TargetsParent);
             }
         }
     }
