@@ -269,7 +269,7 @@ namespace ZooHost
         {
             Game1();
             Game2();
-            PlainGame(3, "m_Game_3_Lion", "m_Game_3_manager");
+            Game3();
             PlainGame(4, "m_Game_4_Elephant", "m_Game_4_manager");
             PlainGame(5, "m_Game_5_Monkeys", "m_Game_5_manager");
             Game6();
