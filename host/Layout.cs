@@ -274,7 +274,7 @@ namespace ZooHost
             PlainGame(5, "m_Game_5_Monkeys", "m_Game_5_manager");
             Game6();
             PlainGame(7, "m_Game_7_Frog", "m_Game_7_manager");
-            PlainGame(8, "m_Game_8_Pinguin", "m_Game_8_manager");
+            Game8();
             Game9();
             Game10();
             PlainGame(11, "m_Game_11_Snake", "m_Game_11_manager");
