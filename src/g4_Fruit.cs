@@ -107,6 +107,7 @@ public class g4_Fruit : GameObj_Base
         {
             b_hitted = true;
             StopCoroutine("ISpawn");
+            StopCoroutine("IDrop");
             g4_Elephant_Player _ep = col.GetComponent<g4_Elephant_Player>();
             if (_ep != null)
             {
