@@ -270,7 +270,7 @@ namespace ZooHost
             Game1();
             Game2();
             Game3();
-            PlainGame(4, "m_Game_4_Elephant", "m_Game_4_manager");
+            Game4();
             PlainGame(5, "m_Game_5_Monkeys", "m_Game_5_manager");
             Game6();
             PlainGame(7, "m_Game_7_Frog", "m_Game_7_manager");
