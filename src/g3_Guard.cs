@@ -109,6 +109,7 @@ public class g3_Guard : GameObj_Base {
 
 	public void Stopped () {
 		m_enabled = false;
+		StopCoroutine ("IWait");
 		m_Mover.Stop ();
 		m_Animator.StopAnimation ();
 	}
