@@ -206,6 +206,9 @@ public class g7_Frog : TouchReceiver
 
     public void Sink()
     {
+        // Once only: the river, a fading dotted leaf and a landing can each sink the frog.
+        if (!b_Work) return;
+        b_Work = false;
         SoundManager.insta.PlaySound(a_Water);
         transf.SetParent(m_Generator.m_RiverRoad);
         m_enabled = false;
@@ -239,11 +242,10 @@ public class g7_Frog : TouchReceiver
     {
         if (b_Work)
         {
-            // Sinks the frog once the river carries it below y -0.9; b_Work is cleared first so it
+            // Sinks the frog once the river carries it below y -0.9; Sink clears b_Work so it
             // happens only once.
             if (transf.position.y < -0.9f)
             {
-                b_Work = false;
                 Sink();
             }
         }
