@@ -273,7 +273,7 @@ namespace ZooHost
             Game4();
             PlainGame(5, "m_Game_5_Monkeys", "m_Game_5_manager");
             Game6();
-            PlainGame(7, "m_Game_7_Frog", "m_Game_7_manager");
+            Game7();
             Game8();
             Game9();
             Game10();
