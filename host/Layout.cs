@@ -271,7 +271,7 @@ namespace ZooHost
             Game2();
             Game3();
             Game4();
-            PlainGame(5, "m_Game_5_Monkeys", "m_Game_5_manager");
+            Game5();
             Game6();
             Game7();
             Game8();
