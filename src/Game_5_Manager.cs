@@ -172,7 +172,7 @@ public class Game_5_Manager : Game_Manager
                 if (i_timer_counter >= i_timer_counter_max)
                 {
                     i_timer_counter = 0;
-                    m_Text_Timer.text = string.Format("{00:00}", (int)(f_current_time / 60)) + ":" + string.Format("{00:00}", (f_current_time % 60));
+                    m_Text_Timer.text = string.Format("{00:00}", (int)(f_current_time / 60)) + ":" + string.Format("{00:00}", (int)(f_current_time % 60));
                 }
             } else
             {
@@ -291,6 +291,7 @@ public class Game_5_Manager : Game_Manager
     {
         m_Playing = false;
         t_MonkeyResp.Stop();
+        InputClass.insta.RemoveController(m_Player);
         for (int i = 0; i < m_Monkeys.Length; i++)
         {
             if (m_Monkeys[i].Obj.activeSelf)
