@@ -218,7 +218,21 @@ namespace UnityEngine
             return false;
         }
 
-        internal override bool Cast(Vector2 o, Vector2 d, out float t) { t = 0; return false; }
+        /// <summary>The nearest segment that the ray crosses.</summary>
+        internal override bool Cast(Vector2 o, Vector2 d, out float t)
+        {
+            t = float.MaxValue;
+            for (int i = 0; i + 1 < points.Length; i++)
+            {
+                Vector2 a = transform.TransformPoint(points[i] + offset), e = (Vector2)transform.TransformPoint(points[i + 1] + offset) - a;
+                float den = d.x * e.y - d.y * e.x;
+                if (Mathf.Abs(den) < 1e-8f) continue;
+                Vector2 ao = a - o;
+                float along = (ao.x * e.y - ao.y * e.x) / den, u = (ao.x * d.y - ao.y * d.x) / den;
+                if (along >= 0 && u >= 0 && u <= 1 && along < t) t = along;
+            }
+            return t < float.MaxValue;
+        }
     }
 
     public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezePosition = 3, FreezeRotation = 4, FreezeAll = 7 }
