@@ -277,7 +277,7 @@ namespace ZooHost
             Game8();
             Game9();
             Game10();
-            PlainGame(11, "m_Game_11_Snake", "m_Game_11_manager");
+            Game11();
             PlainGame(12, "m_Game_12_Croco", "m_Game_12_manager");
         }
     }
