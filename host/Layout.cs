@@ -278,7 +278,7 @@ namespace ZooHost
             Game9();
             Game10();
             Game11();
-            PlainGame(12, "m_Game_12_Croco", "m_Game_12_manager");
+            Game12();
         }
     }
 }
