@@ -55,12 +55,14 @@ namespace ZooHost
             return t;
         }
 
-        /// <summary>A trigger box of that size on the object.</summary>
-        public static BoxCollider2D Trigger(GameObject go, float w, float h)
+        /// <summary>A trigger box of that size on the object; with body, a kinematic Rigidbody2D
+        /// too, which a trigger pair needs on one side (players and detectors).</summary>
+        public static BoxCollider2D Trigger(GameObject go, float w, float h, bool body = false)
         {
             BoxCollider2D c = go.AddComponent<BoxCollider2D>();
             c.size = new Vector2(w, h);
             c.isTrigger = true;
+            if (body) go.AddComponent<Rigidbody2D>().isKinematic = true;
             return c;
         }
 

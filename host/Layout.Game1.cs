@@ -15,31 +15,11 @@ namespace ZooHost
             Transform root = m.transform;
             m.m_PS = new GameObject[0];
 
-            // Tiles laid from their left edge; the collider's material names the layer (1 road ..
-            // 5 back) for the detector. One spare tile in each pool.
-            GameObject Tile(string name, Transform layer, float w, float y, string material)
-            {
-                GameObject t = B.Go(name, layer, 0, y, 0.5f);
-                t.tag = "Road";
-                B.Sprite(t);
-                BoxCollider2D c = t.AddComponent<BoxCollider2D>();
-                c.size = new Vector2(w, 0.3f);
-                c.offset = new Vector2(w / 2, 0);
-                c.sharedMaterial = new PhysicsMaterial2D(material);
-                return t;
-            }
-            Transform Layer(string name, int count, float w, float y, string material, float z, out GameObject[] tiles)
-            {
-                Transform l = B.Go(name, root, 0, 0, z).transform;
-                tiles = new GameObject[count];
-                for (int i = 0; i < count; i++) tiles[i] = Tile(name + "_" + i, l, w, y, material);
-                return l;
-            }
-            m.m_Back_Scroll = Layer("G1_Back", 3, 5.4887f, 1.2f, "5", 4, out m.m_Back_Scrolls_Obj);
-            m.m_Medium_Scroll = Layer("G1_Medium", 3, 5.56875f, 0.9f, "4", 3, out m.m_Medium_Scrolls_Obj);
-            m.m_Road = Layer("G1_Road", 6, 1.3888f, 0, "1", 2, out m.m_Road_Scrolls_Obj);
-            m.m_Front_Scroll_2 = Layer("G1_Front_2", 3, 4.74875f, -1.1f, "3", 1, out m.m_Front_Scrolls_2_Obj);
-            m.m_Front_Scroll_1 = Layer("G1_Front_1", 3, 4.74875f, -1.3f, "2", 0, out m.m_Front_Scrolls_1_Obj);
+            m.m_Back_Scroll = ScrollLayer("G1_Back", root, 3, 5.4887f, 1.2f, "5", 4, out m.m_Back_Scrolls_Obj);
+            m.m_Medium_Scroll = ScrollLayer("G1_Medium", root, 3, 5.56875f, 0.9f, "4", 3, out m.m_Medium_Scrolls_Obj);
+            m.m_Road = ScrollLayer("G1_Road", root, 6, 1.3888f, 0, "1", 2, out m.m_Road_Scrolls_Obj);
+            m.m_Front_Scroll_2 = ScrollLayer("G1_Front_2", root, 3, 4.74875f, -1.1f, "3", 1, out m.m_Front_Scrolls_2_Obj);
+            m.m_Front_Scroll_1 = ScrollLayer("G1_Front_1", root, 3, 4.74875f, -1.3f, "2", 0, out m.m_Front_Scrolls_1_Obj);
 
             // The cheetah: upper lane m_Offset.x, lower lane m_Offset.y.
             g1_Gepard g = Make<g1_Gepard>("Gepard", root, -1.6f, 0.35f, -1);
@@ -56,17 +36,11 @@ namespace ZooHost
             g.m_Blinker.m_render = g.m_Animator.m_animations[0].m_Frames[0].GetComponent<SpriteRenderer>();
             g.m_Blinker.m_Color1 = Color.white;
             g.m_Blinker.m_Color2 = Color.red;
-            B.Trigger(g.gameObject, 0.5f, 0.25f);
-            g.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
+            B.Trigger(g.gameObject, 0.5f, 0.25f, true);
             m.m_Gepard = g;
 
             // The detector at the left edge: hides what scrolls past and asks for the next tile.
-            g1_road_detector d = Make<g1_road_detector>("G1_Road_Detector", root, -HalfWidth, 0);
-            B.Trigger(d.gameObject, 0.1f, 4);
-            d.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
-            d.m_master_manager = m;
-            d.e_VerifySide = g1_road_detector.ESide.left;
-            m.m_Road_Detector = d;
+            g1_road_detector d = m.m_Road_Detector = Detector("G1_Road_Detector", m, -HalfWidth, 0, 0.1f, 4, g1_road_detector.ESide.left);
 
             Game_1_Obstacle_Manager o = Make<Game_1_Obstacle_Manager>("G1_Obstacles", root);
             o.m_Gepard = g;
@@ -119,15 +93,7 @@ namespace ZooHost
 
             Transform coins = B.Go("G1_Coins", root).transform;
             d.m_TargetsParent = coins;
-            o.m_Coins = new g1_Coin[3];
-            for (int i = 0; i < o.m_Coins.Length; i++)
-            {
-                g1_Coin c = Make<g1_Coin>("G1_Coin_" + i, coins, 4, 0, -0.5f);
-                c.gameObject.tag = "Target";
-                B.Trigger(c.gameObject, 0.2f, 0.2f);
-                c.m_Animator = B.Anim(B.Go("G1_Coin_" + i + "_Body", c.transform), 4, EAnim.anim_Rotation);
-                o.m_Coins[i] = c;
-            }
+            o.m_Coins = CoinPool("G1_Coin", coins, 3, 4, 0, -0.5f);
             m.m_Obstacle_Manager = o;
 
             // The first finger shows on the cheetah; touching it brings the second, on the lower lane.

@@ -38,12 +38,7 @@ namespace ZooHost
 
             // The detector below the screen's lower part: hides what scrolls past and asks for
             // the next tile.
-            g1_road_detector d = Make<g1_road_detector>("G10_Road_Detector", root, 0, -1);
-            B.Trigger(d.gameObject, 4, 0.1f);
-            d.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
-            d.m_master_manager = m;
-            d.e_VerifySide = g1_road_detector.ESide.down;
-            m.m_Road_Detector = d;
+            g1_road_detector d = m.m_Road_Detector = Detector("G10_Road_Detector", m, 0, -1, 4, 0.1f, g1_road_detector.ESide.down);
 
             // The generator's lanes at m_Offset x, y, z.
             Game_10_Fish_Manager f = Make<Game_10_Fish_Manager>("G10_Fishes", root);
@@ -64,15 +59,7 @@ namespace ZooHost
             }
             Transform coins = B.Go("G10_Coins", root).transform;
             d.m_TargetsParent = coins;
-            f.m_Coins = new g1_Coin[3];
-            for (int i = 0; i < f.m_Coins.Length; i++)
-            {
-                g1_Coin c = Make<g1_Coin>("G10_Coin_" + i, coins);
-                c.gameObject.tag = "Target";
-                B.Trigger(c.gameObject, 0.2f, 0.2f);
-                c.m_Animator = B.Anim(B.Go("G10_Coin_" + i + "_Body", c.transform), 4, EAnim.anim_Rotation);
-                f.m_Coins[i] = c;
-            }
+            f.m_Coins = CoinPool("G10_Coin", coins, 3);
             f.m_Circle_parent = B.Go("G10_Circles", root).transform;
             f.m_Circles = new SinColor[3];
             for (int i = 0; i < f.m_Circles.Length; i++)
@@ -97,8 +84,7 @@ namespace ZooHost
             t.m_X_kick_curve = B.Curve(0, 0, 0.25f, 0.2f, 1, -0.5f);
             t.a_Swim = B.Clip("turtle_swim");
             t.a_Roar = B.Clip("turtle_roar");
-            B.Trigger(t.gameObject, 0.2f, 0.2f);
-            t.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
+            B.Trigger(t.gameObject, 0.2f, 0.2f, true);
             f.m_Turtle = t;
             m.m_Turtle = t;
 

@@ -58,16 +58,8 @@ namespace ZooHost
                 B.Trigger(b.gameObject, 0.25f, 0.2f);
                 o.m_Obstacles[i] = b;
             }
-            o.m_Coins = new g1_Coin[3];
-            for (int i = 0; i < o.m_Coins.Length; i++)
-            {
-                g1_Coin c = Make<g1_Coin>("G12_Coin_" + i, o.m_Obstacle_parent);
-                c.gameObject.tag = "Target";
-                c.b_Parent = false;
-                B.Trigger(c.gameObject, 0.25f, 0.2f);
-                c.m_Animator = B.Anim(B.Go("G12_Coin_" + i + "_Body", c.transform), 4, EAnim.anim_Rotation);
-                o.m_Coins[i] = c;
-            }
+            o.m_Coins = CoinPool("G12_Coin", o.m_Obstacle_parent, 3, 0, 0, 0, 0.25f);
+            foreach (g1_Coin c in o.m_Coins) c.b_Parent = false;
 
             // The rival looks ahead, up the road, for obstacles on their own layer, and drifts out
             // with its lane as it comes nearer.
@@ -92,8 +84,7 @@ namespace ZooHost
             g.m_Animator = B.Anim(B.Go("Crocodile_Body", g.transform), 4, EAnim.anim_Run);
             g.m_HitCurve = B.Curve(0, 0, 0.5f, 0.15f, 1, 0);
             g.a_Steps_sound = B.Clip("croco_steps");
-            B.Trigger(g.gameObject, 0.25f, 0.1f);
-            g.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
+            B.Trigger(g.gameObject, 0.25f, 0.1f, true);
             m.m_Croco = g;
 
             // The 3-2-1 countdown, then the finger beside the crocodile.

@@ -40,8 +40,7 @@ namespace ZooHost
             GameObject Detector(string name)
             {
                 GameObject d = B.Go(name, root);
-                B.Trigger(d, 8, 0.1f);
-                d.AddComponent<Rigidbody2D>().isKinematic = true;
+                B.Trigger(d, 8, 0.1f, true);
                 return d;
             }
             m.m_Road_Detector = Detector("G3_Road_Detector").AddComponent<g1_road_detector>();
@@ -75,8 +74,7 @@ namespace ZooHost
             lion.m_Shaker.m_Offset = new Vector3(0.05f, 0.05f, 0);
             g3_Lion_Detector ld = Make<g3_Lion_Detector>("Lion_Detector", lion.transform);
             ld.m_Lion = lion;
-            B.Trigger(ld.gameObject, 0.2f, 0.2f);
-            ld.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
+            B.Trigger(ld.gameObject, 0.2f, 0.2f, true);
             m.m_Lion = lion;
 
             // Crossed on the way to the first bush: from then on the camera follows.
@@ -142,15 +140,7 @@ namespace ZooHost
             }
 
             Transform coins = B.Go("G3_Coins", root).transform;
-            g.m_Coins = new g1_Coin[3];
-            for (int i = 0; i < g.m_Coins.Length; i++)
-            {
-                g1_Coin c = Make<g1_Coin>("G3_Coin_" + i, coins, 0, -5, -0.5f);
-                c.gameObject.tag = "Target";
-                B.Trigger(c.gameObject, 0.2f, 0.2f);
-                c.m_Animator = B.Anim(B.Go("G3_Coin_" + i + "_Body", c.transform), 4, EAnim.anim_Rotation);
-                g.m_Coins[i] = c;
-            }
+            g.m_Coins = CoinPool("G3_Coin", coins, 3, 0, -5, -0.5f);
 
             // The first bush alone, then the first row; the finger shows on the first bush.
             m.m_help_point_bush_1 = B.Go("G3_Help_Bush_1", root, 0, 0.25f).transform;

@@ -28,8 +28,7 @@ namespace ZooHost
             e.m_fruit_manager = fm;
             e.m_Camera = Camera.main;
             e.m_Animator = e.gameObject.AddComponent<Animator>();
-            e.m_Collider = B.Trigger(e.gameObject, 0.9f, 0.9f);
-            e.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
+            e.m_Collider = B.Trigger(e.gameObject, 0.9f, 0.9f, true);
             e.m_FruitMask = 1 << B.TargetLayer;
             e.m_Shaker = Make<Obj_Shaker>("G4_Elephant_Body", e.transform);
             B.Sprite(e.m_Shaker.gameObject);

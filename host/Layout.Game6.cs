@@ -17,28 +17,9 @@ namespace ZooHost
             // The layer the red rhino looks ahead on: the obstacles and coins, not the road.
             const int ObstacleLayer = 11;
 
-            // Tiles laid from their left edge; the collider's material names the layer (1 road,
-            // 4 middle, 5 back) for the detector. One spare tile in each pool.
-            Transform Layer(string name, int count, float w, float y, string material, float z, out GameObject[] tiles)
-            {
-                Transform l = B.Go(name, root).transform;
-                tiles = new GameObject[count];
-                for (int i = 0; i < count; i++)
-                {
-                    GameObject t = B.Go(name + "_" + i, l, 0, y, z);
-                    t.tag = "Road";
-                    B.Sprite(t);
-                    BoxCollider2D c = t.AddComponent<BoxCollider2D>();
-                    c.size = new Vector2(w, 0.3f);
-                    c.offset = new Vector2(w / 2, 0);
-                    c.sharedMaterial = new PhysicsMaterial2D(material);
-                    tiles[i] = t;
-                }
-                return l;
-            }
-            m.m_Back_Scroll = Layer("G6_Back", 3, 4.4887f, 1.2f, "5", 4, out m.m_Back_Scrolls_Obj);
-            m.m_Medium_Scroll = Layer("G6_Medium", 3, 4.56875f, 0.9f, "4", 3, out m.m_Medium_Scrolls_Obj);
-            m.m_Road = Layer("G6_Road", 4, 4.0477f, -1.2f, "1", 2, out m.m_Road_Scrolls_Obj);
+            m.m_Back_Scroll = ScrollLayer("G6_Back", root, 3, 4.4887f, 1.2f, "5", 4, out m.m_Back_Scrolls_Obj);
+            m.m_Medium_Scroll = ScrollLayer("G6_Medium", root, 3, 4.56875f, 0.9f, "4", 3, out m.m_Medium_Scrolls_Obj);
+            m.m_Road = ScrollLayer("G6_Road", root, 4, 4.0477f, -1.2f, "1", 2, out m.m_Road_Scrolls_Obj);
 
             // The three lanes, top to bottom; a lower lane is drawn nearer.
             Transform[] lanes = new Transform[3];
@@ -59,17 +40,11 @@ namespace ZooHost
             r.m_Blinker.m_render = new[] { r.m_Animator.m_animations[0].m_Frames[0].GetComponent<SpriteRenderer>() };
             r.m_Blinker.m_Color1 = Color.white;
             r.m_Blinker.m_Color2 = Color.red;
-            B.Trigger(r.gameObject, 0.5f, 0.2f);
-            r.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
+            B.Trigger(r.gameObject, 0.5f, 0.2f, true);
             m.m_Rhino = r;
 
             // The detector at the left edge: hides what scrolls past and asks for the next tile.
-            g1_road_detector d = Make<g1_road_detector>("G6_Road_Detector", root, -HalfWidth, 0);
-            B.Trigger(d.gameObject, 0.1f, 4);
-            d.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
-            d.m_master_manager = m;
-            d.e_VerifySide = g1_road_detector.ESide.left;
-            m.m_Road_Detector = d;
+            g1_road_detector d = m.m_Road_Detector = Detector("G6_Road_Detector", m, -HalfWidth, 0, 0.1f, 4, g1_road_detector.ESide.left);
 
             // Spawn lines just past the right edge (m_Offset.x), below the red rhino's limit of 3.
             Game_6_ObstacleManager o = Make<Game_6_ObstacleManager>("G6_Obstacles", root);

@@ -39,12 +39,7 @@ namespace ZooHost
             // The banks go down with the river (the script's default sends them left).
             m.m_Road_Speed = m.m_Water_Speed;
 
-            g1_road_detector d = Make<g1_road_detector>("G7_Road_Detector", root, 0, -1);
-            B.Trigger(d.gameObject, 2 * HalfWidth, 0.1f);
-            d.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
-            d.m_master_manager = m;
-            d.e_VerifySide = g1_road_detector.ESide.down;
-            m.m_Road_Detector = d;
+            g1_road_detector d = m.m_Road_Detector = Detector("G7_Road_Detector", m, 0, -1, 2 * HalfWidth, 0.1f, g1_road_detector.ESide.down);
 
             // The lanes at x -0.9, 0 (the frog's middle) and 0.9, rows 0.5 apart.
             Game_7_Generator g = Make<Game_7_Generator>("G7_Generator", root);

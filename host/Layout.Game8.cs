@@ -79,15 +79,7 @@ namespace ZooHost
             p.m_Middle_blocks = Pool("G8_Middle", p.m_Work_Parent, 31);
             p.m_Trees = Pool("G8_Tree", p.m_Work_Parent, 3);
             p.m_Obstacles = Pool("G8_Obstacle", p.m_Work_Parent, 9, "Damager", 0.18f, 0.34f);
-            p.m_Coins = new g1_Coin[3];
-            for (int i = 0; i < p.m_Coins.Length; i++)
-            {
-                g1_Coin c = Make<g1_Coin>("G8_Coin_" + i, p.m_Work_Parent);
-                c.gameObject.tag = "Target";
-                B.Trigger(c.gameObject, 0.2f, 0.2f);
-                c.m_Animator = B.Anim(B.Go("G8_Coin_" + i + "_Body", c.transform), 4, EAnim.anim_Rotation);
-                p.m_Coins[i] = c;
-            }
+            p.m_Coins = CoinPool("G8_Coin", p.m_Work_Parent, 3);
             // Five to seven blocks a platform; obstacles from the fourth platform on.
             C8Platfom Counter(float from, float to, float obstacle)
             {
@@ -98,13 +90,8 @@ namespace ZooHost
             m.m_Platform_Manager = p;
 
             // The detector at the left edge hides what scrolls past and asks for the next piece.
-            g1_road_detector d = Make<g1_road_detector>("G8_Road_Detector", root);
-            B.Trigger(d.gameObject, 0.1f, 4);
-            d.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
-            d.m_master_manager = m;
-            d.e_VerifySide = g1_road_detector.ESide.left;
+            g1_road_detector d = m.m_Road_Detector = Detector("G8_Road_Detector", m, 0, 0, 0.1f, 4, g1_road_detector.ESide.left);
             d.m_DamagersParent = d.m_TargetsParent = p.m_Work_Parent;
-            m.m_Road_Detector = d;
 
             // The penguin: a dynamic body, set m_Offset from the first platform's centre; only its Y
             // moves while playing. Jumps of 1.5 at gravity scale 0.35 clear the 0.68 to a high platform

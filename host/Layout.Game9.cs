@@ -16,27 +16,9 @@ namespace ZooHost
             Transform root = m.transform;
             m.m_Road = B.Go("G9_Road", root).transform;
 
-            // Tiles laid from their left edge; the collider's material names the layer (3 front ..
-            // 5 back) for the detector. One spare tile in each pool.
-            Transform Layer(string name, int count, float w, float y, string material, float z, out GameObject[] tiles)
-            {
-                Transform l = B.Go(name, root, 0, 0, z).transform;
-                tiles = new GameObject[count];
-                for (int i = 0; i < count; i++)
-                {
-                    GameObject t = tiles[i] = B.Go(name + "_" + i, l, 0, y, 0.5f);
-                    t.tag = "Road";
-                    B.Sprite(t);
-                    BoxCollider2D c = t.AddComponent<BoxCollider2D>();
-                    c.size = new Vector2(w, 0.3f);
-                    c.offset = new Vector2(w / 2, 0);
-                    c.sharedMaterial = new PhysicsMaterial2D(material);
-                }
-                return l;
-            }
-            m.m_Back_Scroll = Layer("G9_Back", 3, 5.555f, 1.2f, "5", 4, out m.m_Back_Scrolls_Obj);
-            m.m_Medium_Scroll = Layer("G9_Medium", 3, 5.661f, 0.9f, "4", 3, out m.m_Medium_Scrolls_Obj);
-            m.m_Front_Scroll_1 = Layer("G9_Front_1", 3, 6.665f, -1.3f, "3", 1, out m.m_Front_Scrolls_1_Obj);
+            m.m_Back_Scroll = ScrollLayer("G9_Back", root, 3, 5.555f, 1.2f, "5", 4, out m.m_Back_Scrolls_Obj);
+            m.m_Medium_Scroll = ScrollLayer("G9_Medium", root, 3, 5.661f, 0.9f, "4", 3, out m.m_Medium_Scrolls_Obj);
+            m.m_Front_Scroll_1 = ScrollLayer("G9_Front_1", root, 3, 6.665f, -1.3f, "3", 1, out m.m_Front_Scrolls_1_Obj);
 
             // The dolphin: a dynamic body that the touches push up; it floats until the game starts.
             g9_dolphin d = Make<g9_dolphin>("Dolphin", root, -0.5f, 0, -2);
@@ -54,8 +36,7 @@ namespace ZooHost
 
             // The detector at the left edge: hides what scrolls past and asks for the next tile or pair.
             g9_road_detector det = Make<g9_road_detector>("G9_Road_Detector", root, -HalfWidth, 0);
-            B.Trigger(det.gameObject, 0.1f, 4);
-            det.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
+            B.Trigger(det.gameObject, 0.1f, 4, true);
             det.m_master_manager = m;
             det.e_VerifySide = g9_road_detector.ESide.left;
             m.m_Road_Detector = det;
@@ -92,15 +73,7 @@ namespace ZooHost
 
             Transform coins = B.Go("G9_Coins", o.transform).transform;
             det.m_TargetsParent = coins;
-            o.m_Coins = new g1_Coin[3];
-            for (int i = 0; i < o.m_Coins.Length; i++)
-            {
-                g1_Coin c = Make<g1_Coin>("G9_Coin_" + i, coins, 4, 0, -1.25f);
-                c.gameObject.tag = "Target";
-                B.Trigger(c.gameObject, 0.2f, 0.2f);
-                c.m_Animator = B.Anim(B.Go("G9_Coin_" + i + "_Body", c.transform), 4, EAnim.anim_Rotation);
-                o.m_Coins[i] = c;
-            }
+            o.m_Coins = CoinPool("G9_Coin", coins, 3, 4, 0, -1.25f);
             m.m_Obstacle_Manager = o;
 
             // The finger on the dolphin: touching it starts the round.

@@ -63,6 +63,50 @@ namespace ZooHost
             B.Set(Sm, managerField, m);
         }
 
+        /// <summary>A road detector on the game's root: a thin trigger that hides what scrolls past on
+        /// its side and asks the manager for the next tile.</summary>
+        static g1_road_detector Detector(string name, Game_Manager m, float x, float y, float w, float h, g1_road_detector.ESide side)
+        {
+            g1_road_detector d = Make<g1_road_detector>(name, m.transform, x, y);
+            B.Trigger(d.gameObject, w, h, true);
+            d.m_master_manager = m;
+            d.e_VerifySide = side;
+            return d;
+        }
+
+        /// <summary>A scrolling layer of road tiles laid from their left edge at (0, y); each tile's
+        /// collider material names the layer for the detector. One spare tile in each pool.</summary>
+        static Transform ScrollLayer(string name, Transform root, int count, float w, float y, string material, float z, out GameObject[] tiles)
+        {
+            Transform l = B.Go(name, root, 0, 0, z).transform;
+            tiles = new GameObject[count];
+            for (int i = 0; i < count; i++)
+            {
+                GameObject t = tiles[i] = B.Go(name + "_" + i, l, 0, y, 0.5f);
+                t.tag = "Road";
+                B.Sprite(t);
+                BoxCollider2D c = t.AddComponent<BoxCollider2D>();
+                c.size = new Vector2(w, 0.3f);
+                c.offset = new Vector2(w / 2, 0);
+                c.sharedMaterial = new PhysicsMaterial2D(material);
+            }
+            return l;
+        }
+
+        /// <summary>A pool of coins tagged Target, each a small trigger with a turning body.</summary>
+        static g1_Coin[] CoinPool(string name, Transform parent, int count, float x = 0, float y = 0, float z = 0, float w = 0.2f, float h = 0.2f)
+        {
+            g1_Coin[] coins = new g1_Coin[count];
+            for (int i = 0; i < count; i++)
+            {
+                g1_Coin c = coins[i] = Make<g1_Coin>(name + "_" + i, parent, x, y, z);
+                c.gameObject.tag = "Target";
+                B.Trigger(c.gameObject, w, h);
+                c.m_Animator = B.Anim(B.Go(name + "_" + i + "_Body", c.transform), 4, EAnim.anim_Rotation);
+            }
+            return coins;
+        }
+
         static void Frame()
         {
             GameObject scene = new GameObject("Scene");
