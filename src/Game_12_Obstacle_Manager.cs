@@ -168,11 +168,13 @@ public class Game_12_Obstacle_Manager : GameObj_Base
         for (int i = 0; i < m_Obstacles.Length; i++)
         {
             m_Obstacles[i].Obj.SetActive(false);
+            m_Obstacles[i].transf.SetParent(m_Obstacle_parent);
             m_Obstacles[i].transf.localScale = Vector3.one;
         }
         for (int i = 0; i < m_Coins.Length; i++)
         {
             m_Coins[i].Obj.SetActive(false);
+            m_Coins[i].transf.SetParent(m_Obstacle_parent);
             m_Coins[i].transf.localScale = Vector3.one;
         }
         for (int i = 0; i < m_Road_Lines.Length; i++)
