@@ -14,15 +14,15 @@ namespace Zoo.Tests
         {
             string left = "tap 400 540\nwait 0.5\n", middle = "tap 960 540\nwait 0.5\n", right = "tap 1500 540\nwait 0.5\n";
             Play run = Play.Run(Play.ToGame(7) + "wait 4\n"
-                + left + middle + middle + middle + right + middle + middle + "wait 6\n"
+                + left + middle + right + right + middle + left + "wait 6\n"
                 + "tap Panel_Replay\nwait 4.5\n" + middle + "wait 5.5\n"
                 + "tap Panel_Exit\nwait 8\n");
             Assert.Equal("", run.Errors);
-            Assert.Equal(new[] { "text Panel_Value: 3", "text Panel_Value: 0" }, run.Lines.Where(l => l.StartsWith("text Panel_Value: ")));
+            Assert.Equal(new[] { "text Panel_Value: 2", "text Panel_Value: 0" }, run.Lines.Where(l => l.StartsWith("text Panel_Value: ")));
             Assert.Equal(new[] { "text Panel_Coins: 2", "text Panel_Coins: 0" }, run.Lines.Where(l => l.StartsWith("text Panel_Coins: ")));
             Assert.Equal(new[] { "prefs str_money = 52", "prefs str_money = 53" }, run.Lines.SkipWhile(l => !l.EndsWith("screen=Game_7 coins=51")).Where(l => l.StartsWith("prefs str_money")));
-            Assert.Equal(new[] { "prefs record_7 = 3" }, run.Lines.Where(l => l.StartsWith("prefs record_7")));
-            Assert.Equal("3", run.Prefs()["record_7"]);
+            Assert.Equal(new[] { "prefs record_7 = 2" }, run.Lines.Where(l => l.StartsWith("prefs record_7")));
+            Assert.Equal("2", run.Prefs()["record_7"]);
             Assert.Equal("53", run.Prefs()["str_money"]);
             Assert.EndsWith("screen=03_Choose_Animal coins=53", run.Status.Last());
         }
