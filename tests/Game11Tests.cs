@@ -13,8 +13,8 @@ namespace Zoo.Tests
         [Fact]
         public void RoundsEndOnAStoneOrTheSnakesOwnBodyWithTheSweetsEatenAndTheBestIsKeptAsRecord()
         {
-            Play run = Play.Run(Play.ToGame(11) + "wait 6\ntap Finger_Touch\nwait 4.35\ntap 100 540\nwait 6\ntap 707 1070\nwait 9.5\n"
-                + "tap 100 540\nwait 2\ntap 622 20\nwait 28.7\ntap 1820 118\nwait 14\ntap 1213 1070\nwait 29\ntap 100 658\nwait 6\ntap 960 1070\nwait 30\n"
+            Play run = Play.Run(Play.ToGame(11) + "wait 6\ntap Finger_Touch\nwait 13.553\ntap 100 540\nwait 7.967\ntap 622 20\n"
+                + "wait 22.367\ntap 1820 540\nwait 5.967\ntap 875 1070\nwait 6.367\ntap 1820 540\nwait 1.967\ntap 960 1070\nwait 28.42\ntap 100 540\nwait 30\n"
                 + "tap Panel_Replay\nwait 5\ntap Finger_Touch\nwait 1\ntap 100 540\nwait 0.5\ntap 940 20\nwait 0.5\ntap 1820 540\nwait 5\n"
                 + "tap Panel_Exit\nwait 8\ntap Food_11\nwait 5\ntap Clean_11\nwait 5\ntap Repair_11\nwait 5\ntap Play_11\nwait 6\ntap Back\nwait 3\n");
             Assert.Equal("", run.Errors);
