@@ -209,6 +209,8 @@ public class Game_3_Managers : Game_Manager
 
     public override void BackButton()
     {
+        m_Road_Detector.gameObject.SetActive(false);
+        m_Bush_Detector.gameObject.SetActive(false);
         InputClass.insta.RemoveController(m_Lion);
         UI_Manager.insta.but_BackToMenu.GetAway();
         base.BackButton();
