@@ -7,15 +7,15 @@ namespace Zoo.Tests
     public class Game3Tests
     {
         /// <summary>The lion from the map: a round that takes the coin between two rows and is
-        /// caught by the guard beside it, a replay that climbs straight up higher before a guard
-        /// catches it (a higher record), then the way out.</summary>
+        /// caught by the guard beside it, a replay that climbs straight up the middle, higher, and
+        /// is caught by a guard as it turns aside (a higher record), then the way out.</summary>
         [Fact]
         public void RoundsEndOnAGuardWithTheHeightAndTheCoinsTaken()
         {
             Play run = Play.Run(Play.ToGame(3) + "wait 5\n"
-                + "tap Bush_1\nwait 1.5\ntap Bush_2\nwait 2.5\ntap Bush_3\nwait 2.5\ntap Bush_5\nwait 8\n"
+                + "tap Bush_1\nwait 1.5\ntap Bush_2\nwait 2.5\ntap Bush_4\nwait 1\ntap Bush_6\nwait 5\ntap Bush_5\nwait 8\n"
                 + "tap Panel_Replay\nwait 4.5\n"
-                + "tap Bush_1\nwait 1.5\ntap Bush_2\nwait 2.5\ntap Bush_4\nwait 1\ntap Bush_6\nwait 1.5\ntap Bush_8\nwait 1.5\ntap Bush_3\nwait 8\n"
+                + "tap Bush_1\nwait 1.5\ntap Bush_2\nwait 1.25\ntap Bush_4\nwait 1.25\ntap Bush_7\nwait 1.25\ntap Bush_2\nwait 1.25\ntap Bush_8\nwait 8\n"
                 + "tap Panel_Exit\nwait 8\n");
             Assert.Equal("", run.Errors);
             Assert.Equal(new[] { "text Panel_Value: 1", "text Panel_Value: 3" }, run.Lines.Where(l => l.StartsWith("text Panel_Value: ")));
