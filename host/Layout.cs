@@ -54,15 +54,6 @@ namespace ZooHost
             return B.Root<T>(name, null);
         }
 
-        /// <summary>A game's root until its own layout is written: the plain manager.</summary>
-        static void PlainGame(int n, string field, string managerField)
-        {
-            Game_Manager m = Root<Game_Manager>("Game_" + n);
-            m.i_Game_Number = n;
-            B.Set(Sm, field, m.gameObject);
-            B.Set(Sm, managerField, m);
-        }
-
         /// <summary>A road detector on the game's root: a thin trigger that hides what scrolls past on
         /// its side and asks the manager for the next tile.</summary>
         static g1_road_detector Detector(string name, Game_Manager m, float x, float y, float w, float h, g1_road_detector.ESide side)
