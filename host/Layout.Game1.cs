@@ -8,10 +8,7 @@ namespace ZooHost
         /// and birds; the road and four parallax layers scroll, recycled through the detector.</summary>
         static void Game1()
         {
-            Game_1_Manager m = Root<Game_1_Manager>("Game_1");
-            m.i_Game_Number = 1;
-            B.Set(Sm, "m_Game_1_Bear", m.gameObject);
-            B.Set(Sm, "m_Game_1_manager", m);
+            Game_1_Manager m = GameRoot<Game_1_Manager>(1, "m_Game_1_Bear");
             Transform root = m.transform;
             m.m_PS = new GameObject[0];
 

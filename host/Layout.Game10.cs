@@ -8,10 +8,7 @@ namespace ZooHost
         /// the river and the water behind it scroll down, recycled through the detector below.</summary>
         static void Game10()
         {
-            Game_10_Manager m = Root<Game_10_Manager>("Game_10");
-            m.i_Game_Number = 10;
-            B.Set(Sm, "m_Game_10_Turtle", m.gameObject);
-            B.Set(Sm, "m_Game_10_manager", m);
+            Game_10_Manager m = GameRoot<Game_10_Manager>(10, "m_Game_10_Turtle");
             Transform root = m.transform;
             m.m_Road_Speed = new Vector3(0, -0.5f, 0);
 

@@ -9,10 +9,7 @@ namespace ZooHost
         /// gate at the top shrink away and the coins beyond it lead to the next level.</summary>
         static void Game11()
         {
-            Game_11_Managers m = Root<Game_11_Managers>("Game_11");
-            m.i_Game_Number = 11;
-            B.Set(Sm, "m_Game_11_Snake", m.gameObject);
-            B.Set(Sm, "m_Game_11_manager", m);
+            Game_11_Managers m = GameRoot<Game_11_Managers>(11, "m_Game_11_Snake");
             Transform root = m.transform;
             const float Gate = 2.65f, Top = 3.6f;
 

@@ -9,10 +9,7 @@ namespace ZooHost
         static void Game12()
         {
             const int ObstacleLayer = 11;
-            Game_12_Manager m = Root<Game_12_Manager>("Game_12");
-            m.i_Game_Number = 12;
-            B.Set(Sm, "m_Game_12_Croco", m.gameObject);
-            B.Set(Sm, "m_Game_12_manager", m);
+            Game_12_Manager m = GameRoot<Game_12_Manager>(12, "m_Game_12_Croco");
             Transform root = m.transform;
 
             // Lines grow from 0.1 at the horizon to 1.1 at the end point: six lie on the road at

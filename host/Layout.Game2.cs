@@ -9,10 +9,7 @@ namespace ZooHost
         /// and brings it down, a tap on the bear makes it roar.</summary>
         static void Game2()
         {
-            Game_2_Manager m = Root<Game_2_Manager>("Game_2");
-            m.i_Game_Number = 2;
-            B.Set(Sm, "m_Game_2_Gepard", m.gameObject);
-            B.Set(Sm, "m_Game_2_manager", m);
+            Game_2_Manager m = GameRoot<Game_2_Manager>(2, "m_Game_2_Gepard");
             Transform root = m.transform;
             m.a_Bee_Fly_sound = B.Clip("bee_fly");
 

@@ -8,10 +8,7 @@ namespace ZooHost
         /// follows; road tiles carry the markers that bring new rows of bushes and guards.</summary>
         static void Game3()
         {
-            Game_3_Managers m = Root<Game_3_Managers>("Game_3");
-            m.i_Game_Number = 3;
-            B.Set(Sm, "m_Game_3_Lion", m.gameObject);
-            B.Set(Sm, "m_Game_3_manager", m);
+            Game_3_Managers m = GameRoot<Game_3_Managers>(3, "m_Game_3_Lion");
             Transform root = m.transform;
             m.a_Guard_Steps_Sound = B.Clip("guard_steps");
 

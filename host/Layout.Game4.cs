@@ -8,10 +8,7 @@ namespace ZooHost
         /// the elephant below, a bird drops one now and then; a tap cuts a fruit in two halves.</summary>
         static void Game4()
         {
-            Game_4_Managers m = Root<Game_4_Managers>("Game_4");
-            m.i_Game_Number = 4;
-            B.Set(Sm, "m_Game_4_Elephant", m.gameObject);
-            B.Set(Sm, "m_Game_4_manager", m);
+            Game_4_Managers m = GameRoot<Game_4_Managers>(4, "m_Game_4_Elephant");
             Transform root = m.transform;
 
             // The foliage at the screen edges (moved to the anchors at Init).

@@ -8,10 +8,7 @@ namespace ZooHost
         /// are caught by a tap; the icon panel lights a catch, all lit brings the next level.</summary>
         static void Game5()
         {
-            Game_5_Manager m = Root<Game_5_Manager>("Game_5");
-            m.i_Game_Number = 5;
-            B.Set(Sm, "m_Game_5_Monkeys", m.gameObject);
-            B.Set(Sm, "m_Game_5_manager", m);
+            Game_5_Manager m = GameRoot<Game_5_Manager>(5, "m_Game_5_Monkeys");
             Transform root = m.transform;
 
             GameObject back = B.Go("G5_Back", root, 0, 0, 2);

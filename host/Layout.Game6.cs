@@ -9,10 +9,7 @@ namespace ZooHost
         /// through the detector at the left edge.</summary>
         static void Game6()
         {
-            Game_6_Manager m = Root<Game_6_Manager>("Game_6");
-            m.i_Game_Number = 6;
-            B.Set(Sm, "m_Game_6_Rhino", m.gameObject);
-            B.Set(Sm, "m_Game_6_manager", m);
+            Game_6_Manager m = GameRoot<Game_6_Manager>(6, "m_Game_6_Rhino");
             Transform root = m.transform;
             // The layer the red rhino looks ahead on: the obstacles and coins, not the road.
             const int ObstacleLayer = 11;

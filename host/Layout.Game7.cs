@@ -10,10 +10,7 @@ namespace ZooHost
         static void Game7()
         {
             const int LeafLayer = 11, CoinLayer = 12;
-            Game_7_Manager m = Root<Game_7_Manager>("Game_7");
-            m.i_Game_Number = 7;
-            B.Set(Sm, "m_Game_7_Frog", m.gameObject);
-            B.Set(Sm, "m_Game_7_manager", m);
+            Game_7_Manager m = GameRoot<Game_7_Manager>(7, "m_Game_7_Frog");
             Transform root = m.transform;
 
             // The banks and the river, two strips of each in view and one spare; the collider's

@@ -9,10 +9,7 @@ namespace ZooHost
         /// layers and clouds behind. Everything scrolled past is recycled through the detector.</summary>
         static void Game8()
         {
-            Game_8_Manager m = Root<Game_8_Manager>("Game_8");
-            m.i_Game_Number = 8;
-            B.Set(Sm, "m_Game_8_Pinguin", m.gameObject);
-            B.Set(Sm, "m_Game_8_manager", m);
+            Game_8_Manager m = GameRoot<Game_8_Manager>(8, "m_Game_8_Pinguin");
             Transform root = m.transform;
             const int PlatformLayer = 11;
 

@@ -9,10 +9,7 @@ namespace ZooHost
         /// detector, which also hands back the mines.</summary>
         static void Game9()
         {
-            Game_9_Manager m = Root<Game_9_Manager>("Game_9");
-            m.i_Game_Number = 9;
-            B.Set(Sm, "m_Game_9_Dolphin", m.gameObject);
-            B.Set(Sm, "m_Game_9_manager", m);
+            Game_9_Manager m = GameRoot<Game_9_Manager>(9, "m_Game_9_Dolphin");
             Transform root = m.transform;
             m.m_Road = B.Go("G9_Road", root).transform;
 

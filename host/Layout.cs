@@ -54,6 +54,17 @@ namespace ZooHost
             return B.Root<T>(name, null);
         }
 
+        /// <summary>Game n's screen root carrying its manager, held by Scene_Manager as field and as
+        /// m_Game_n_manager.</summary>
+        static T GameRoot<T>(int n, string field) where T : Game_Manager, new()
+        {
+            T m = Root<T>("Game_" + n);
+            m.i_Game_Number = n;
+            B.Set(Sm, field, m.gameObject);
+            B.Set(Sm, "m_Game_" + n + "_manager", m);
+            return m;
+        }
+
         /// <summary>A road detector on the game's root: a thin trigger that hides what scrolls past on
         /// its side and asks the manager for the next tile.</summary>
         static g1_road_detector Detector(string name, Game_Manager m, float x, float y, float w, float h, g1_road_detector.ESide side)
