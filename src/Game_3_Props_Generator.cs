@@ -282,8 +282,8 @@ public class Game_3_Props_Generator : GameObj_Base
             _guard_r_r = Get_Guard(new Vector3(v_Guard_X_range.y, _pos.y, _pos.z));
         }
         // Both guards have already come from the pool here; if the pool runs out, Get_Guard
-        // returns null and these assignments fail.
-        if (v_Guards_Line == Vector2.one)
+        // returns null and the pair is not linked.
+        if (_guard_r_l != null && _guard_r_r != null)
         {
             _guard_r_l.m_AnotherGuard = _guard_r_r;
             _guard_r_r.m_AnotherGuard = _guard_r_l;
