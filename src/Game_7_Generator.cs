@@ -32,7 +32,7 @@ public class Game_7_Generator : GameObj_Base
     public Vector2 v_coint_count_max = new Vector2(3f, 4f);
     private int i_coint_count_max = 3;
     int i_coint_count;
-    int i_coint_Line;
+    int i_coint_Line = -1;
     private List<int> l_leafs_temp = new List<int>();
 
     public override void Init_AtStart()
@@ -248,7 +248,7 @@ public class Game_7_Generator : GameObj_Base
             {
                 v_Leaf_Line = new Vector3(0, 1, 0);
             }
-            else if (v_Last_Line == new Vector3(1, 1, 1))
+            else if (v_Last_Line == new Vector3(1, 1, 1) || v_Last_Line == Vector3.zero)
             {
                 if (_rand < 0.33f)
                 {

@@ -45,8 +45,8 @@ public class g7_NewsPapper : g7_Obstacle
             yield return 0;
         }
 
-        // The loop ends before alpha reaches exactly 0, so the last color set may still be
-        // slightly visible.
+        // The loop ends before alpha reaches exactly 0, so it is set to 0 here.
+        _color.a = 0f;
         m_Render.color = _color;
         Complite();
     }
