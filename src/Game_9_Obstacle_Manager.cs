@@ -18,7 +18,7 @@ public class Game_9_Obstacle_Manager : GameObj_Base
     public Vector3 v_Mine_X_range = new Vector3(2f, 1f, 0.02f);
     private float f_holeSize;
     public Vector3 v_HoleSize_range = new Vector3(1f, 0.5f, 0.01f);
-    public Vector2 v_Y_Up_range = new Vector2(1f, -1f);
+    public Vector2 v_Y_Up_range = new Vector2(0.1f, 2f);
 
     public g1_Coin[] m_Coins;
     private Vector2 v_coins_range = new Vector2(3, 4); // range 3-4
