@@ -104,7 +104,7 @@ public class Game_10_Fish_Manager : GameObj_Base
             {
                 // Counters with a range that covers the row's y decide the fish count; with no
                 // match a row has one fish.
-                float _dist = f_Y_spawn / (m_Fish_Counters[i]._range.y - m_Fish_Counters[i]._range.x);
+                float _dist = (f_Y_spawn - m_Fish_Counters[i]._range.x) / (m_Fish_Counters[i]._range.y - m_Fish_Counters[i]._range.x);
                 // Example: a curve value of 1.6 gives 1 plus round(0 to 1.6), so 1 to 3 fish; a
                 // count above 3 leaves the last pattern in place.
                 count = 1 + Mathf.RoundToInt(Random.value * m_Fish_Counters[i]._curve.Evaluate(_dist));

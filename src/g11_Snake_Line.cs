@@ -333,6 +333,6 @@ public class g11_Snake_Line : TouchReceiver
 
         yield return new WaitForSeconds(0.45f);
 
-        m_enabled = true;
+        m_enabled = b_move;
     }
 }

@@ -208,11 +208,15 @@ public class g2_Bee : GameObj_Base
 
 
 	/// <summary>
-	/// Also called on inactive and already falling bees; it sets state without checking, and the
-	/// bee's Update runs only if the object is active.
+	/// Also called on inactive and already falling bees, and the bee's Update runs only if the
+	/// object is active. A falling bee left the buzz count in Touched, so it is counted again as
+	/// it flies off.
 	/// </summary>
 	public void GetAway()
 	{
+		if(m_state == EState.falldown){
+			m_Manager.Check_Bees_Sounds(1);
+		}
 		m_state = EState.getAway;
 		v_Move_direction = (m_SpawnPoint - transf.position).normalized;
 		m_Body.localScale = new Vector3(-Mathf.Sign(m_SpawnPoint.x), 1, 1);

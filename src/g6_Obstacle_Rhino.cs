@@ -48,6 +48,7 @@ public class g6_Obstacle_Rhino : g6_Obstacle
                 if (transf.position.x >= 3)
                 {
                     Obj.SetActive(false);
+                    return;
                 }
                 CheckObstacle();
             }
