@@ -6,6 +6,7 @@ public class InputClass : MonoBehaviour
     public static InputClass insta;
 
     private float m_TouchTime;
+    private float m_MouseTime;
 
     public List<TouchReceiver> m_TouchReceivers = new List<TouchReceiver>();
 
@@ -57,6 +58,7 @@ public class InputClass : MonoBehaviour
 
             _gesture.phase = TouchPhase.Began;
             _gesture.timeTap = Time.time;
+            m_MouseTime = Time.time;
 
             SendGesture(_gesture.startPoint, _gesture.startPoint, _gesture.timeTap, 1, _gesture.phase, _gesture.deltaPos);
 
@@ -69,7 +71,7 @@ public class InputClass : MonoBehaviour
 
             _gesture.phase = TouchPhase.Moved;
 
-            SendGesture(_gesture.startPoint, _gesture.endPoint, Time.time - _gesture.timeTap, 1, _gesture.phase, _gesture.deltaPos);
+            SendGesture(_gesture.startPoint, _gesture.endPoint, Time.time - m_MouseTime, 1, _gesture.phase, _gesture.deltaPos);
 
             _check = true;
         }
@@ -83,11 +85,9 @@ public class InputClass : MonoBehaviour
             _gesture.SetType();
             
             _gesture.phase = TouchPhase.Ended;
-            _gesture.timeTap = Time.time - _gesture.timeTap;
+            _gesture.timeTap = Time.time - m_MouseTime;
 
-            // timeTap already holds the duration here, so this passes current time minus the
-            // duration, not the duration.
-            SendGesture(_gesture.startPoint, _gesture.endPoint, Time.time - _gesture.timeTap, 1, _gesture.phase, _gesture.deltaPos);
+            SendGesture(_gesture.startPoint, _gesture.endPoint, _gesture.timeTap, 1, _gesture.phase, _gesture.deltaPos);
 
             _check = true;
         }
