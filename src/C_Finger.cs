@@ -105,7 +105,8 @@ public class C_Finger : TouchReceiver
         base.OnGesture(gesture);
 
         // With f_TouchTime 0 only the break gesture counts, and only once. Otherwise any touch in
-        // progress starts a delayed completion and the break gesture completes at once.
+        // progress starts a delayed completion and the break gesture completes at once; either
+        // completes only once.
         if (f_TouchTime == 0)
         {
             if (!m_toched)
@@ -116,12 +117,12 @@ public class C_Finger : TouchReceiver
                 }
             }
         }
-        else
+        else if (!m_toched)
         {
             if (gesture.type == CGesture.EType.none)
             {
                 // Gestures in progress arrive every frame, so several delayed completions can be
-                // queued and each fires OnTapped.
+                // queued; only the first one fires OnTapped.
                 StartCoroutine("IDelayedOnTapped");
             }
 
@@ -136,7 +137,7 @@ public class C_Finger : TouchReceiver
     IEnumerator IDelayedOnTapped()
     {
         yield return new WaitForSeconds(f_TouchTime);
-        OnTapped();
+        if (!m_toched) OnTapped();
     }
 
     IEnumerator IDelayedChangePos()

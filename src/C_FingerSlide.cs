@@ -51,7 +51,7 @@ public class C_FingerSlide : TouchReceiver
             SoundManager.insta.PlaySound(ESound.s_FingerHelp);
         }
 
-		StartCoroutine(DelayedSwipe());
+		StartCoroutine("DelayedSwipe");
 	}
 	public void Start_Finger(Transform _start_pos, Transform _end_pos, Vector3 _time, MonoBehaviour _sender, string _func)
 	{
@@ -82,7 +82,7 @@ public class C_FingerSlide : TouchReceiver
                 }
             }
         }
-        else
+        else if (!m_swiped)
         {
             if (gesture.type == CGesture.EType.none)
             {
@@ -100,16 +100,14 @@ public class C_FingerSlide : TouchReceiver
     IEnumerator IDelayedOnTapped()
     {
         yield return new WaitForSeconds(f_TouchTime);
-        OnSwiped();
+        if (!m_swiped) OnSwiped();
     }
 
     void OnSwiped()
 	{
         m_swiped = true;
 
-        // This stops a new coroutine instance, not the running swipe; the loop ends through the
-        // m_swiped check.
-        StopCoroutine(DelayedSwipe());
+        StopCoroutine("DelayedSwipe");
 
 		if (m_sender != null && m_function != null)
 		{
@@ -154,7 +152,7 @@ public class C_FingerSlide : TouchReceiver
 
         if (!m_swiped)
         {
-            StartCoroutine(DelayedSwipe());
+            StartCoroutine("DelayedSwipe");
         }
     }
 }
