@@ -15,9 +15,7 @@ public class BezierCurve : MonoBehaviour {
     }
 
     public Vector3 GetVelocity (float t) {
-        // The object's position is taken off the tangent, so it is not a pure derivative if the
-        // object is away from the origin.
-        return Bezier.GetFirstDerivative(points[0], points[1], points[2], points[3], t) - transform.position;
+        return Bezier.GetFirstDerivative(points[0], points[1], points[2], points[3], t);
     }
 
     public Vector3 GetDirection (float t) {

@@ -35,6 +35,7 @@ public class CGesture
         endPoint = end;
         timeTap = time;
         tapCount = cap;
+        phase = TouchPhase.Ended;
 
         SetType();
     }

@@ -11,6 +11,7 @@ public class CLerpTimer : CTimer
 	{
 		a = set_a;
 		b = set_b;
+		if (need_start) val = a;
 	}
 
 	public CLerpTimer (float set_a, float set_b, float set_time)
@@ -18,6 +19,7 @@ public class CLerpTimer : CTimer
 	{
 		a = set_a;
 		b = set_b;
+		val = a;
 	}
 
 	public override void Start (float set_time)

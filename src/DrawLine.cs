@@ -56,13 +56,9 @@ public class DrawLine : GameObj_Base
         EnableCircles(false, Find.hiddenPoint);
         isTouchStarted = false;
     }
-    /// <summary>
-    /// point2 is first moved to _pos and then overwritten by point1's position, so the head cap
-    /// copies the tail cap instead of taking _pos.
-    /// </summary>
     private void EnableCircles(bool value, Vector3 _pos)
     {
-        point2.position = _pos;
+        point1.position = _pos;
         point1.gameObject.SetActive(value);
 
         point2.position = point1.position;
