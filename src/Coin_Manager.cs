@@ -80,6 +80,12 @@ public class Coin_Manager : GameObj_Base
                 _current_time_delay += _coin_delay;
             }
         }
+        // A short pool launched no coin with the amount, so it is applied at once.
+        if (_numbers > 0)
+        {
+            Complite(_Money);
+            if (!_to_shop && _go != null) _go.Complite(_Money);
+        }
     }
 
     public override void Touched()

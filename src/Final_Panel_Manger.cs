@@ -120,7 +120,7 @@ public class Final_Panel_Manger : Game_Manager
             // in-memory record keeps the old value.
             if (Global.g_GamesRecord[_game_number] < _record)
             {
-                Global.g_GamesRecord[_game_number] = PlayerPrefs.GetInt(_str);
+                Global.g_GamesRecord[_game_number] = _record;
                 PlayerPrefs.SetInt(_str, _record);
                 b_new_record = true;
             }

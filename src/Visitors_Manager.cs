@@ -96,8 +96,7 @@ public class Visitors_Manager : Game_Manager {
 		}
 		else if	(Global.g_Bus_state == 4)	{	// возвращается из зоопарка
 			t_Bus.StartContinue(f_Bus_Return, Global.g_Bus_time);
-			// Here the bar gets the raw saved time, while LateUpdate shows 1 - w for this state.
-			m_Bus_Progress_Bar.UpdateBar(Global.g_Bus_time);
+			m_Bus_Progress_Bar.UpdateBar(1f - t_Bus.w);
 			e_bus_state = EBus.return_from_zoo;
 		}
 	}
@@ -127,8 +126,8 @@ public class Visitors_Manager : Game_Manager {
 						e_bus_state = EBus.unloads;
 
 						m_Bus.StopMove();
-						// No timer restart here. ISpawnVisitors restarts t_Bus after paying coins;
-						// if no visitor is free it never restarts and the cycle halts.
+						// No timer restart here. ISpawnVisitors restarts t_Bus after paying coins,
+						// or after 1 s when no visitor is free.
 						StartCoroutine(ISpawnVisitors());
 						break;
 					case EBus.unloads:	
@@ -272,6 +271,8 @@ public class Visitors_Manager : Game_Manager {
 
 			t_Bus.Start(_delay);
 		}
+		else
+			t_Bus.Start(1f);
 	}
 
 	public void	VisitorsBodyHide(bool value) {
