@@ -55,7 +55,7 @@ public class Map_Choose_Manager : Game_Manager
 
         while (f < 1)
         {
-            m_Fontan_Audio.volume = Mathf.Lerp(1, 0, f);
+            m_Fontan_Audio.volume = Mathf.Lerp(0, 1, f);
 
             yield return null;
 
@@ -83,7 +83,7 @@ public class Map_Choose_Manager : Game_Manager
 	{
 		yield return w_Blink_Time;
 		
-		int _rnd = Mathf.RoundToInt(Random.value * (m_Blinkers.Count - 1));
+		int _rnd = Random.Range(0, m_Blinkers.Count);
 		
 		m_Blinkers[_rnd].Play();
 

@@ -82,7 +82,7 @@ public class Start_Menu_Manager : Game_Manager
 	IEnumerator IPlayGame()
     {
 		// A string-based stop only affects a coroutine started by the same name.
-		StopCoroutine("IExitGame");
+		StopCoroutine("IUi_On");
 		
 		// Animals leave from Monkey to Snake, 0.1 s apart.
 		m_Monkey.Touched();

@@ -216,7 +216,7 @@ public class map_Visitor : GameObj_Base
 					i_movepoint_counter -= 2;
 					i_goto_dir = -1;
 					
-				}else if(i_movepoint_counter <= 0)
+				}else if(i_movepoint_counter < 0)
 				{
 					i_movepoint_counter = 1;
 					i_goto_dir = 1;
