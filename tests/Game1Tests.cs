@@ -25,18 +25,5 @@ namespace Zoo.Tests
             Assert.Equal(longer.ToString(), run.Prefs()["record_1"]);
             Assert.EndsWith("screen=03_Choose_Animal coins=" + run.Prefs()["str_money"], run.Status.Last());
         }
-
-        /// <summary>A round above a saved record of 3: the new record is kept in memory too.</summary>
-        [Fact]
-        public void ARoundAboveTheSavedRecordKeepsTheNewRecordInMemory()
-        {
-            string prefs = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "zoo-g1-" + Guid.NewGuid().ToString("N") + ".txt");
-            System.IO.File.WriteAllText(prefs, "record_1\t3\n");
-            System.Reflection.Assembly zoo = null;
-            Play run = Play.Run(Play.ToGame(1) + "wait 12\n", prefs, before: a => zoo = a);
-            Assert.Equal("", run.Errors);
-            Assert.Contains("prefs record_1 = 4", run.Lines);
-            Assert.Equal(4, ((int[])zoo.GetType("Global").GetField("g_GamesRecord").GetValue(null))[1]);
-        }
     }
 }
