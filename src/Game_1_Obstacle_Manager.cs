@@ -73,6 +73,7 @@ public class Game_1_Obstacle_Manager : GameObj_Base {
 
 		i_vetka_count = 0;
 		i_vetka_max_count = Mathf.RoundToInt (Random.Range (v_birds_count_range.x, v_birds_count_range.y));
+		f_RespVetkaMult = 1f;
 
 		// One obstacle is placed at once so the road is not empty when generation starts.
 		RespVetka ();

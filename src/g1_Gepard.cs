@@ -120,7 +120,7 @@ public class g1_Gepard : TouchReceiver
 		if(col.CompareTag("Target"))
 		{
 			var _target = col.GetComponent<g1_Coin>();
-			if(_target != null){
+			if(_target != null && _target.m_enabled){
 				_target.Touched();
 				i_Coin_taken++;
 			}
