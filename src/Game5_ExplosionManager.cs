@@ -13,7 +13,7 @@ public class Game5_ExplosionManager : GameObj_Base {
     public override void Init() {
         base.Init();
         // Each explosion animation is assumed to have at most four frames; the spawn tint loop
-        // always writes all four.
+        // writes as many as it has.
         m_sprites = new SpriteRenderer[m_Explosion.Length, 4];
         for (int i = 0; i < m_Explosion.Length; i++)
         {
@@ -37,7 +37,7 @@ public class Game5_ExplosionManager : GameObj_Base {
             if (!m_Explosion[i].activeSelf)
             {
                 m_Explosion[i].transform.position = tPos;
-                for (int j = 0; j < 4; j++)
+                for (int j = 0; j < m_anims[i].m_animations[0].m_Frames.Length; j++)
                 {
                     m_sprites[i,j].color = _color;
                 }

@@ -183,7 +183,7 @@ public class Game_5_Manager : Game_Manager
 
     /// <summary>
     /// Picks a random active, enabled bush of the current level that differs from the previous
-    /// pick.
+    /// pick when there is another.
     /// </summary>
     g5_Bush GetFreeBush()
     {
@@ -203,9 +203,9 @@ public class Game_5_Manager : Game_Manager
             // ones. Example: with Count 3, 0 and 2 each get about 25% and 1 gets about 50%.
             a = Mathf.RoundToInt(UnityEngine.Random.value * (m_bushes_temp.Count - 1));
         }
-        while (m_Levels[i_current_level]._Bushes[a]==i_last_bush) ;
+        while (m_bushes_temp.Count > 1 && m_bushes_temp[a]==i_last_bush) ;
 
-        i_last_bush = m_Levels[i_current_level]._Bushes[a];
+        i_last_bush = m_bushes_temp[a];
         _out = i_last_bush;
         return _out;
     }

@@ -34,8 +34,8 @@ public class g5_Monkey : GameObj_Base
         m_Resp_Point = m_Bush.m_Resp_Points[_ID];
         m_enabled = false;
         Obj.SetActive(true);
-        // For index 2 an unhide1 or unhide2 trigger is set, and then, because index 2 also reaches
-        // the else branch, unhide3 is set too.
+        // For index 2 an unhide1 or unhide2 trigger is set; index 2 also reaches the else branch
+        // for the flipped scale, but not for unhide3.
         if(_ID == 2)
         {
             m_Animator.SetTrigger(Random.value > 0.5f ? "unhide1" : "unhide2");
@@ -48,7 +48,8 @@ public class g5_Monkey : GameObj_Base
         else
         {
             m_Body.transform.localScale = new Vector3(-1f, 1f, 1f);
-            m_Animator.SetTrigger("unhide3");
+            if(_ID != 2)
+                m_Animator.SetTrigger("unhide3");
         }
         // Coroutines cannot start on an inactive object, hence the activity check before starting
         // the move.
