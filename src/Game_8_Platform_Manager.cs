@@ -202,6 +202,7 @@ public class Game_8_Platform_Manager : GameObj_Base
                     }
                     while (b_last_platform_obstacle && _last_X_obstacle == m_Coins[nn].transf.localPosition.x);
                     m_Coins[nn].Obj.SetActive(true);
+                    m_Coins[nn].m_enabled = true;
                     m_Coins[nn].m_Animator.PlayAnimation();
                     break;
                 }

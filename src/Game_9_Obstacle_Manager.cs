@@ -84,6 +84,7 @@ public class Game_9_Obstacle_Manager : GameObj_Base
                         +1 - _up_size - f_holeSize / 2, -1.25f);
                     m_Coins[nn].transform.SetParent(m_Road);
                     m_Coins[nn].Obj.SetActive(true);
+                    m_Coins[nn].m_enabled = true;
                     m_Coins[nn].m_Animator.PlayAnimation();
                     break;
                 }

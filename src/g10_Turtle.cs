@@ -172,7 +172,7 @@ public class g10_Turtle : TouchReceiver
         if (col.CompareTag("Target"))
         {
             g1_Coin _coin = col.transform.GetComponent<g1_Coin>();
-            if (_coin != null)
+            if (_coin != null && _coin.m_enabled)
             {
                 _coin.Touched();
                 i_Coin_taken++;

@@ -233,7 +233,7 @@ public class g11_Snake_Line : TouchReceiver
             {
                 g1_Coin __coin= __hit.collider.GetComponent<g1_Coin>();
 
-                if(__coin!=null)
+                if(__coin!=null && __coin.m_enabled)
                 {
                     __coin.Touched();
                     i_Coin_taken++;

@@ -19,7 +19,7 @@ public class g3_Lion_Detector : MonoBehaviour
             // The coin reports to the lion only when the component is found, so a collider tagged
             // Target without it scores nothing.
             g1_Coin coin = col.GetComponent<g1_Coin>();
-            if (coin != null)
+            if (coin != null && coin.m_enabled)
             {
                 coin.Touched();
                 m_Lion.Complite(2);

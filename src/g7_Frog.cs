@@ -157,7 +157,7 @@ public class g7_Frog : TouchReceiver
         if (_hit && _hit.collider.CompareTag("Damager"))
         {
             g1_Coin _coin = _hit.collider.transform.GetComponent<g1_Coin>();
-            if (_coin != null)
+            if (_coin != null && _coin.m_enabled)
             {
                 _coin.Touched();
                 i_Coin_taken++;
