@@ -61,6 +61,9 @@ public class TimeScale : GameObj_Base {
 
     public void StartScale()
     {
+        // A new run replaces one still in progress, so two runs never scale the object at once.
+        StopAllCoroutines();
+        b_main_curve = true;
         b_worked = true;
         b_send = false;
         // With m_From_One the curve multiplies a unit scale instead of the scale captured in Init.
@@ -78,6 +81,7 @@ public class TimeScale : GameObj_Base {
 
     public void StartScale(bool _mainCurve)
     {
+        StopAllCoroutines();
         b_main_curve = _mainCurve;
         b_worked = true;
         v_Current_Scale = m_From_One ? Vector3.one : v_inited_Scale;
@@ -132,20 +136,21 @@ public class TimeScale : GameObj_Base {
 
         if (currentScale == 1 && m_GameObj_at_start != null) m_GameObj_at_start.Complite();
 
-        if (m_Loop)
+        // A Stop asked for during this run ends the loop here.
+        if (m_Loop && !b_need_stop)
         {
             // A count of 0 loops forever; otherwise the object is hidden after i_LoopCount_Disable
             // runs.
             if (i_LoopCount_Disable == 0)
             {
-                StartScale();
+                StartScale(b_main_curve);
             }
             else
             {
                 i_Loop_count++;
                 if (i_Loop_count < i_LoopCount_Disable)
                 {
-                    StartScale();
+                    StartScale(b_main_curve);
                 }
                 else
                 {

@@ -18,6 +18,7 @@ public class TouchItemControl : TouchReceiver
     public G_Following_Item _fol_Item;    // here send delayd item
     public G_Following_Item m_follow_Item;// here send following item
     Transform m_follow_Target;
+    Vector3 m_item_Scale;                 // scale of the grabbed item before its pick-up growth
     #endregion
     #region Inited/Included/Disabled
     public override void Init()
@@ -77,7 +78,7 @@ public class TouchItemControl : TouchReceiver
                     m_follow_Target = hitInfo.collider.transform;
                     m_follow_Target.SetParent(transf);
                     _fol_Item.Taken();
-                    StartCoroutine(IItemOffset(_fol_Item));
+                    StartCoroutine("IItemOffset", _fol_Item);
                 }
                 else if (_fol_Item.b_OnGesture && m_follow_Item == null)
                 {
@@ -98,8 +99,8 @@ public class TouchItemControl : TouchReceiver
     public void ItemFree()
     {
         // Stops the pick-up offset animation so it can no longer move an item that has already
-        // been released.
-        StopAllCoroutines();
+        // been released; a previous item's shrink-back goes on.
+        StopCoroutine("IItemOffset");
         if (m_follow_Target != null)
         {
             if (_fol_Item != null)
@@ -123,7 +124,7 @@ public class TouchItemControl : TouchReceiver
         Vector3 _pos1 = _item.transf.localPosition;
         Vector3 _pos2 = _pos1 + _item.m_ItemOffset;
 
-        Vector3 _pos3 = _item.transf.localScale;
+        Vector3 _pos3 = m_item_Scale = _item.transf.localScale;
         Vector3 _pos4 = _pos3 + _item.m_Item_ScaleOffset;
         bool _scale = _item.m_Item_ScaleOffset == Vector3.zero ? false : true;
 
@@ -138,13 +139,13 @@ public class TouchItemControl : TouchReceiver
     }
 
     /// <summary>
-    /// Undoes the pick-up scale over about 0.1 s; the item's position is left to its own return
-    /// routine.
+    /// Undoes the pick-up scale over about 0.1 s, back to the scale the item had when grabbed, also
+    /// when the growth was cut short; the item's position is left to its own return routine.
     /// </summary>
     IEnumerator IItemBackScale(G_Following_Item _item)
     {
         Vector3 _pos3 = _item.transf.localScale;
-        Vector3 _pos4 = _pos3 - _item.m_Item_ScaleOffset;
+        Vector3 _pos4 = m_item_Scale;
         bool _scale = _item.m_Item_ScaleOffset == Vector3.zero ? false : true;
 
         for (float t = 0; t < 1f; t += Time.deltaTime / 0.1f)

@@ -31,10 +31,9 @@ public class UI_Panel_Button : GameObj_Base {
 
 		m_TimeScale = GetComponent<TimeScale>();
 
-		// The off-screen start is v_X_offset left of the local x. Only x is local; y and z are
-		// world values used as local ones.
-		m_Start_Pos = new Vector3(transf.localPosition.x + v_X_offset, transf.position.y, transf.position.z);
-		m_Screen_Pos = new Vector3(transf.localPosition.x, transf.position.y, transf.position.z);
+		// The off-screen start is v_X_offset left of the local x, at the same local y and z.
+		m_Start_Pos = new Vector3(transf.localPosition.x + v_X_offset, transf.localPosition.y, transf.localPosition.z);
+		m_Screen_Pos = new Vector3(transf.localPosition.x, transf.localPosition.y, transf.localPosition.z);
 
 		Button_Actived(false);
 	}
@@ -57,7 +56,7 @@ public class UI_Panel_Button : GameObj_Base {
 
 	public void	ButtonPressed() {
 		// m_enabled is cleared for the whole press animation, so repeated taps are ignored until
-		// it ends.
+		// it ends; after an active press, until the button is back on screen.
 		if (!m_enabled)
 			return;
 		m_enabled =  false;
@@ -103,7 +102,9 @@ public class UI_Panel_Button : GameObj_Base {
 		// plays first.
 		yield return new WaitForSeconds(m_TimeScale.m_TimeScale);
 		m_Panel_Master.ButtonPressed(i_button_number);
-		m_enabled = true;
+		// The panel now slides every button off; IButtonMove enables this one again once it is
+		// back on screen.
+		m_enabled = false;
 	}
 
 	IEnumerator	IPressed_Fail() {
