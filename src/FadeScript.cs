@@ -96,6 +96,7 @@ public class FadeScript : MonoBehaviour {
 			t += Time.deltaTime / aTime;
 		}
 		m_Color.a = aValue;
+		m_render.color 	= m_Color;
 		if (m_Color.a <= 0.05f)
 		{
 			m_render.enabled 	= false;

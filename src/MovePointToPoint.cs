@@ -49,6 +49,7 @@ public class MovePointToPoint : GameObj_Base
 	{
 		b_use_X_curve 		= _useX;
         transf.position 	= m_Point1.position;
+		StopCoroutine("I_Move");
 		if (Obj.activeInHierarchy) 	StartCoroutine("I_Move", from1to2);
 	}
 	
@@ -56,6 +57,7 @@ public class MovePointToPoint : GameObj_Base
 	{
 		b_use_Y_curve 		= _useY;
         transf.position 	= m_Point1.position;
+		StopCoroutine("I_Move");
 		if (Obj.activeInHierarchy) 	StartCoroutine("I_Move", from1to2);
 	}
 

@@ -39,6 +39,8 @@ public class Obj_Shaker : GameObj_Base
 		i_current_counter 	= 0;
 		if (Obj.activeInHierarchy)
 		{
+			// A shake still running is replaced, so only one chain moves the object.
+			StopAllCoroutines();
 			if (b_Local)
 				StartCoroutine("IShakeLocal");
 			else

@@ -49,7 +49,7 @@ public class Popup_Panel_game : GameObj_Base
 		m_TimeScale.m_AutoDisable = false;
 		m_TimeScale.StartScale();
 		
-		StartCoroutine(IDelayedScale());
+		StartCoroutine("IDelayedScale");
 	}
 	
 	IEnumerator IDelayedScale()
@@ -64,6 +64,8 @@ public class Popup_Panel_game : GameObj_Base
 	
 	public void DisablePanel()
 	{
+		// A panel closed before its buttons came on keeps them off.
+		StopCoroutine("IDelayedScale");
 		for (int i=0; i<m_childsButtons.Length; i++)
 			m_childsButtons[i].b_activated = false;		
 		m_TimeScale.m_AutoDisable = true;

@@ -12,7 +12,7 @@ public class UI_Panel_for_Items : GameObj_Base {
 	public Vector2 v_X_offset = new Vector2(-.35f, .35f);
 	public float f_time_offset_Button = .25f;
 
-	Vector2 m_Start_Pos;
+	Vector3 m_Start_Pos;
 
 	public override void	Init() {
 		base.Init();
@@ -27,8 +27,7 @@ public class UI_Panel_for_Items : GameObj_Base {
 		else
 			_x = Scene_Manager.insta.m_AnchorLeft.position.x;
 		
-		// The Vector3 is stored in a Vector2, so z is dropped. The panel parks v_X_offset.x beyond
-		// the right or left screen anchor.
+		// The panel parks v_X_offset.x beyond the right or left screen anchor, at its own y and z.
 		m_Start_Pos = new Vector3(_x + v_X_offset.x, transf.position.y, transf.position.z);
 	}
 
