@@ -99,9 +99,9 @@ public class Game_7_Generator : GameObj_Base
             m_Obstacles[i]._temp_range = _negative;
             if (f_Y_spawn >= m_Obstacles[i]._range.x && f_Y_spawn < m_Obstacles[i]._range.y)
             {
-                // The curve input is height divided by the range width, not by the offset into the
-                // range; for a range 0 to 100 at height 25 it is 0.25.
-                float _r_W = f_Y_spawn / (m_Obstacles[i]._range.y - m_Obstacles[i]._range.x);
+                // The curve input is the offset into the range over its width; for a range 0 to
+                // 100 at height 25 it is 0.25.
+                float _r_W = (f_Y_spawn - m_Obstacles[i]._range.x) / (m_Obstacles[i]._range.y - m_Obstacles[i]._range.x);
                 _total_weight += m_Obstacles[i]._curve.Evaluate(_r_W);
 
                 // Builds back-to-back weight slices: weights 2 then 3 give ranges [0,2) and [2,5)
@@ -200,7 +200,7 @@ public class Game_7_Generator : GameObj_Base
         {
             if (f_Y_spawn >= m_Obst_Counters[i]._range.x && f_Y_spawn < m_Obst_Counters[i]._range.y)
             {
-                float _r_Count = f_Y_spawn / (m_Obst_Counters[i]._range.y - m_Obst_Counters[i]._range.x);
+                float _r_Count = (f_Y_spawn - m_Obst_Counters[i]._range.x) / (m_Obst_Counters[i]._range.y - m_Obst_Counters[i]._range.x);
                 // Random.value times the curve value, rounded, and at least 1; a curve of 3 gives
                 // 1 lane for values up to 0.5, 2 up to 0.83, else 3.
                 _line_Count = Mathf.Max(1, Mathf.RoundToInt(Random.value * m_Obst_Counters[i]._curve.Evaluate(_r_Count)));
