@@ -22,7 +22,7 @@ public class Game_1_Obstacle_Manager : GameObj_Base {
 	/// <summary>
 	/// Counts down the first spawns; while above zero, each spawn flips the side once.
 	/// </summary>
-	private int b_FirstResp = 2;
+	private int i_FirstResp = 2;
 	private float f_X_offset = -1f;
 
 	public g1_Coin[] m_Coins;
@@ -67,7 +67,7 @@ public class Game_1_Obstacle_Manager : GameObj_Base {
 		i_coin_max = Mathf.RoundToInt (Random.Range (v_coin_counter_range.x, v_coin_counter_range.y));
 
 		m_enabled = false;
-		b_FirstResp = 2;
+		i_FirstResp = 2;
 		// Set to false so the first RespVetka flip places the first branch on top.
 		b_Top_Resp = false;
 
@@ -101,26 +101,21 @@ public class Game_1_Obstacle_Manager : GameObj_Base {
 	}
 
 	private void RespVetka () {
-		bool _random_side = true;
+		// The side alternates on every spawn; both branches flip it, so the counter only
+		// decides when it reaches zero.
+		if (i_FirstResp == 0) {
+			b_Top_Resp = !b_Top_Resp;
+		}
 
-		if (_random_side) {
-
-			// The side alternates on every spawn; both branches flip it, so the counter only
-			// decides when it reaches zero.
-			if (b_FirstResp == 0) {
-				b_Top_Resp = !b_Top_Resp;
-			}
-
-			if (b_FirstResp > 0) {
-				b_FirstResp--;
-				b_Top_Resp = !b_Top_Resp;
-			}
+		if (i_FirstResp > 0) {
+			i_FirstResp--;
+			b_Top_Resp = !b_Top_Resp;
 		}
 
 		// Gap to the next spawn is 2 to 3 units times the spacing multiplier; at multiplier 0.5
 		// that is 1 to 1.5 units.
-		float _randow_new_X = Random.Range(v_NewVetka_Offset_X.x, v_NewVetka_Offset_X.y) * f_RespVetkaMult;
-		f_Target_X -= _randow_new_X;
+		float _random_new_X = Random.Range(v_NewVetka_Offset_X.x, v_NewVetka_Offset_X.y) * f_RespVetkaMult;
+		f_Target_X -= _random_new_X;
 
 		//random vetok
 		i_vetka_count++;
@@ -167,7 +162,7 @@ public class Game_1_Obstacle_Manager : GameObj_Base {
 			for (int i = 0; i < m_Coins.Length; ++i) {
 				if (!m_Coins[i].Obj.activeSelf) {
 					float _coin_Y = Random.value > 0.5f ? m_Gepard.m_Offset.x : m_Gepard.m_Offset.y;
-					m_Coins [i].transf.position = new Vector3 (Scene_Manager.insta.m_AnchorRight.position.x + 0.3f + _randow_new_X/2f, _coin_Y, m_Coins [i].transf.position.z);
+					m_Coins [i].transf.position = new Vector3 (Scene_Manager.insta.m_AnchorRight.position.x + 0.3f + _random_new_X/2f, _coin_Y, m_Coins [i].transf.position.z);
 					m_Coins [i].Spawn ();
 					m_Coins [i].transf.SetParent (m_Road_transf);
 					break;

@@ -19,7 +19,7 @@ public class g1_Gepard : TouchReceiver
 	/// 0 means no pending hit; 1 means a hit arrived during a slide, so slide back; 2 means slow
 	/// down after that return slide.
 	/// </summary>
-	private int b_deferredKick;
+	private int i_deferredKick;
 
 	public int i_Coin_taken;
 	public AudioClip a_Gepard_Touch;
@@ -39,7 +39,7 @@ public class g1_Gepard : TouchReceiver
 		transf.position = m_Spawn_Point;
 		Obj.SetActive(true);
 		b_SideUp = true;
-		b_deferredKick = 0;
+		i_deferredKick = 0;
 
 		i_Coin_taken = 0;
 
@@ -103,14 +103,14 @@ public class g1_Gepard : TouchReceiver
 		transf.position = pos2;
 		m_Animator.transf.localScale = scale2;
 
-		if(b_deferredKick == 0){
+		if(i_deferredKick == 0){
 			m_enabled = true;
-		}else if(b_deferredKick == 2){
+		}else if(i_deferredKick == 2){
 			StartCoroutine("ISlowDown");
-			b_deferredKick = 0;
-		}else if(b_deferredKick == 1){
+			i_deferredKick = 0;
+		}else if(i_deferredKick == 1){
 			StartCoroutine("ISlide", !_up);
-			b_deferredKick = 2;
+			i_deferredKick = 2;
 		}
 	}
 
@@ -147,7 +147,7 @@ public class g1_Gepard : TouchReceiver
 			}else{
 				// A hit during a slide is deferred so the slowdown does not fight the slide
 				// coroutine over the position.
-				b_deferredKick = 1;
+				i_deferredKick = 1;
 			}
 		}
 	}

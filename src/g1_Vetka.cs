@@ -60,9 +60,9 @@ public class g1_Vetka : GameObj_Base
 
 		for(float t=0f; t<1f; t+=Time.deltaTime / m_RotateAccel.z)
 		{
-			var _tmp = m_Sin_Curve.Evaluate(t);
-			m_Rotator.zAmpl = Mathf.Lerp(_startAmpl, _endAmpl, _tmp);
-			m_Rotator.zSpeed = Mathf.Lerp(_startSpeed, _endSpeed, _tmp);
+			var _blend = m_Sin_Curve.Evaluate(t);
+			m_Rotator.zAmpl = Mathf.Lerp(_startAmpl, _endAmpl, _blend);
+			m_Rotator.zSpeed = Mathf.Lerp(_startSpeed, _endSpeed, _blend);
 			yield return null;
 		}
 
