@@ -117,9 +117,8 @@ public class Game_2_Manager : Game_Manager
 			if(m_BeeSmall[i].Obj.activeSelf){
 				// Places the hint finger slightly toward the screen centre and below the first
 				// active small bee; if none is active, the finger keeps its last position.
-				var _tmp = m_BeeSmall[i].transf.position.x - Mathf.Sign(m_BeeSmall[i].transf.position.x) * 0.2f;
 				m_Help_Fingers[0]._points[0].position = new Vector3(
-					_tmp,
+					m_BeeSmall[i].transf.position.x - Mathf.Sign(m_BeeSmall[i].transf.position.x) * 0.2f,
 					m_BeeSmall[i].transf.position.y - 0.2f,
 					m_BeeSmall[i].transf.position.z - 1
 				);
