@@ -67,7 +67,7 @@ public class Game_3_Props_Generator : GameObj_Base
         // Corrects for screen width against a 4:3 base: on 16:9, scaleheight is 0.75 and an offset
         // of 0.2 becomes about 0.267.
         float realAspect = 4.0f / 3.0f;
-        float currentAspect = (float)Screen.width / (float)Screen.height;
+        float currentAspect = (float)Screen.width / Screen.height;
         float scaleheight = realAspect / currentAspect;
 
         f_Side_X_offset /= scaleheight;
@@ -252,17 +252,17 @@ public class Game_3_Props_Generator : GameObj_Base
         // 0), the lion inside it gets one guard, otherwise half the rows get two.
         if (m_Lion.transf.localPosition.y > m_Guard_Range.x && m_Lion.transf.localPosition.y < m_Guard_Range.y)// left or right, but not both
         {
-            float a = UnityEngine.Random.value;
-            _newlines = new Vector2(a >= 0.5f ? 1 : 0, a >= 0.5f ? 0 : 1);
+            float _side_roll = UnityEngine.Random.value;
+            _newlines = new Vector2(_side_roll >= 0.5f ? 1 : 0, _side_roll >= 0.5f ? 0 : 1);
         }
         else
         {
             // all
-            float a = UnityEngine.Random.value;
-            if (a < 0.5f)
+            float _pair_roll = UnityEngine.Random.value;
+            if (_pair_roll < 0.5f)
             {// left or right
-                float b = UnityEngine.Random.value;
-                _newlines = new Vector2(b >= 0.5f ? 1 : 0, b >= 0.5f ? 0 : 1);
+                float _side_roll = UnityEngine.Random.value;
+                _newlines = new Vector2(_side_roll >= 0.5f ? 1 : 0, _side_roll >= 0.5f ? 0 : 1);
             }
             else
             {

@@ -63,9 +63,9 @@ public class g3_Lion : TouchReceiver {
 			// Tapping the bush already used does nothing.
 			if (hit && hit.collider != m_Last_Collider) {
 				if (hit.collider.CompareTag ("Target")) {
-					float _do = hit.collider.transform.position.y - Camera.main.transform.position.y;
+					float _above_camera = hit.collider.transform.position.y - Camera.main.transform.position.y;
 					// Only bushes no more than 0.5 units below the camera center are accepted.
-					if (_do >= - 0.5f) {
+					if (_above_camera >= - 0.5f) {
 						m_Last_Collider = hit.collider;
 						g3_Bush _bush = hit.collider.transform.GetComponent<g3_Bush> ();
 						if (_bush != null) {
@@ -94,12 +94,11 @@ public class g3_Lion : TouchReceiver {
 			v_Move_direction.y = 0f;
 		}
 		m_Animator.PlayAnimation ();
-		Vector3 _V3 = transf.position - _targetPos;
+		Vector3 _from_target = transf.position - _targetPos;
 		// Angle from up to the direction back toward the start, mirrored for the left side; the
 		// extra 180 then turns the sprite to face the target.
-		float angleZ = Vector2.Angle (Mathf.Sign(_V3.x) * Vector2.up, new Vector2(_V3.x, _V3.y)) + (Mathf.Sign(_V3.x) == -1 ? 180 : 0);
-		Quaternion rotation_ = Quaternion.Euler(new Vector3(0f, 0f, -angleZ + 180f));
-		m_Animator.transf.rotation = rotation_;
+		float angleZ = Vector2.Angle (Mathf.Sign(_from_target.x) * Vector2.up, new Vector2(_from_target.x, _from_target.y)) + (Mathf.Sign(_from_target.x) == -1 ? 180 : 0);
+		m_Animator.transf.rotation = Quaternion.Euler(new Vector3(0f, 0f, -angleZ + 180f));
 		// Here m_enabled false means moving; Update runs the move only while it is false.
 		m_enabled = false;
 	}
@@ -111,14 +110,14 @@ public class g3_Lion : TouchReceiver {
 
 		f_last_deltaTime = (f_last_deltaTime + Time.deltaTime) / 2f;
 
-		Vector3 _tr_Target = f_Move_Speed * v_Move_direction * f_last_deltaTime;
-		transf.position += _tr_Target;
+		Vector3 _step = f_Move_Speed * v_Move_direction * f_last_deltaTime;
+		transf.position += _step;
 
 		// After the first bush, the camera only rises when the lion comes within 0.25 units below
 		// its center.
-		if (!b_FirstTime && _tr_Target.y > 0f) {
+		if (!b_FirstTime && _step.y > 0f) {
 			if (m_CameraTr.position.y - transf.position.y < 0.25f) {
-				m_CameraTr.position += new Vector3 (0f, _tr_Target.y, 0f);
+				m_CameraTr.position += new Vector3 (0f, _step.y, 0f);
 			}
 		}
 

@@ -46,8 +46,7 @@ public class g3_Bush : GameObj_Base {
 		// The fade takes about 0.25 s; the final assignment sets the exact target the loop may
 		// stop short of.
 		for (float w = 0; w < 1f; w += Time.deltaTime/0.25f) {
-			float _alfa = Mathf.Lerp (_alfa0, _targetAlfa, w);
-			_color.a = _alfa;
+			_color.a = Mathf.Lerp (_alfa0, _targetAlfa, w);
 			m_Render.color = _color;
 			yield return null;
 		}
