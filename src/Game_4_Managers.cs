@@ -13,7 +13,7 @@ public class Game_4_Managers : Game_Manager
     private CTimer t_Spawn = new CTimer();
     private int i_Fruit_Counter;
     private int i_Double_Counter;
-    private float i_Double_Counter_Max;
+    private float f_Double_Counter_Max;
     public Vector3 v_Double_Time = new Vector3(6f, 4f, 0.05f);
     private int i_Side_counter;
     private bool b_First;
@@ -22,7 +22,7 @@ public class Game_4_Managers : Game_Manager
     public Transform[] m_Birds_points;
     private List<g4_Bird> m_birds_temp = new List<g4_Bird>();
     private int i_Bird_Counter;
-    private float i_Bird_Counter_Max;
+    private float f_Bird_Counter_Max;
     public Vector3 v_Bird_Time = new Vector3(6f, 4f, 0.05f);
 
     public override void Init()
@@ -66,12 +66,12 @@ public class Game_4_Managers : Game_Manager
         i_Fruit_Counter = 0;
         // Random first side: 0 or 1, chosen by rounding Random.value.
         i_Side_counter = Mathf.RoundToInt(Random.value);
-        i_Double_Counter_Max = v_Double_Time.x;
+        f_Double_Counter_Max = v_Double_Time.x;
         // The first double throw happens on fruit number 6 with default values.
-        i_Double_Counter = (int)i_Double_Counter_Max;
+        i_Double_Counter = (int)f_Double_Counter_Max;
         //Birds
-        i_Bird_Counter_Max = v_Bird_Time.x;
-        i_Bird_Counter = (int)i_Bird_Counter_Max;
+        f_Bird_Counter_Max = v_Bird_Time.x;
+        i_Bird_Counter = (int)f_Bird_Counter_Max;
         for (int i = 0; i < m_Birds.Length; i++)
         {
             m_Birds[i].Obj.SetActive(false);
@@ -135,12 +135,12 @@ public class Game_4_Managers : Game_Manager
         {
             // The double interval shrinks from 6 by 0.05 each time, clamped at 4, and is rounded:
             // counters go 6, 12, 18, and so on until the rounded step becomes 5 and then 4.
-            i_Double_Counter_Max -= v_Double_Time.z;
-            if (i_Double_Counter_Max < v_Double_Time.y)
+            f_Double_Counter_Max -= v_Double_Time.z;
+            if (f_Double_Counter_Max < v_Double_Time.y)
             {
-                i_Double_Counter_Max = v_Double_Time.y;
+                f_Double_Counter_Max = v_Double_Time.y;
             }
-            i_Double_Counter += Mathf.RoundToInt(i_Double_Counter_Max);
+            i_Double_Counter += Mathf.RoundToInt(f_Double_Counter_Max);
 
             m_Monkeys[i_Side_counter % 2 == 0 ? 0 : 1].Spawn();
             StartCoroutine("ISecondThrow");
@@ -154,12 +154,12 @@ public class Game_4_Managers : Game_Manager
         //Birds
         if(i_Fruit_Counter == i_Bird_Counter)
         {
-            i_Bird_Counter_Max -= v_Bird_Time.z;
-            if (i_Bird_Counter_Max < v_Bird_Time.y)
+            f_Bird_Counter_Max -= v_Bird_Time.z;
+            if (f_Bird_Counter_Max < v_Bird_Time.y)
             {
-                i_Bird_Counter_Max = v_Bird_Time.y;
+                f_Bird_Counter_Max = v_Bird_Time.y;
             }
-            i_Bird_Counter += Mathf.RoundToInt(i_Bird_Counter_Max);
+            i_Bird_Counter += Mathf.RoundToInt(f_Bird_Counter_Max);
 
             SpawnBird();
         }
