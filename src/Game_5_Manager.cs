@@ -16,7 +16,7 @@ public class Game_5_Manager : Game_Manager
     public SinRotate[] m_Palms;
 
     public g5_Bush[] m_Bushes;
-    g5_Bush i_last_bush = null;
+    g5_Bush m_last_bush = null;
     /// <summary>
     /// Seconds removed from every level's time for each completed pass through m_Levels.
     /// </summary>
@@ -75,7 +75,7 @@ public class Game_5_Manager : Game_Manager
         i_current_level = -1;
         i_level_full_circle = 0;
         i_monkey_On_screen = 0;
-        i_last_bush = null;
+        m_last_bush = null;
         b_First = true;
 
         i_timer_counter = 0;
@@ -187,7 +187,6 @@ public class Game_5_Manager : Game_Manager
     /// </summary>
     g5_Bush GetFreeBush()
     {
-        g5_Bush _out = null;
         m_bushes_temp.Clear(); 
         for (int i = 0; i < m_Levels[i_current_level]._Bushes.Length; i++)
         {
@@ -196,18 +195,17 @@ public class Game_5_Manager : Game_Manager
                 m_bushes_temp.Add(m_Levels[i_current_level]._Bushes[i]);
             }
         }
-        int a;
+        int _ID;
         do
         {           
             // RoundToInt on value*(Count-1) gives the two end indices half the weight of the inner
             // ones. Example: with Count 3, 0 and 2 each get about 25% and 1 gets about 50%.
-            a = Mathf.RoundToInt(UnityEngine.Random.value * (m_bushes_temp.Count - 1));
+            _ID = Mathf.RoundToInt(UnityEngine.Random.value * (m_bushes_temp.Count - 1));
         }
-        while (m_bushes_temp.Count > 1 && m_bushes_temp[a]==i_last_bush) ;
+        while (m_bushes_temp.Count > 1 && m_bushes_temp[_ID]==m_last_bush) ;
 
-        i_last_bush = m_bushes_temp[a];
-        _out = i_last_bush;
-        return _out;
+        m_last_bush = m_bushes_temp[_ID];
+        return m_last_bush;
     }
 
     bool b_First;

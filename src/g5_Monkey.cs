@@ -67,17 +67,15 @@ public class g5_Monkey : GameObj_Base
             m_Animator.SetTrigger("run");
         }
         float t = 0f;
-        Vector3 pos1 = _pos1;
-        Vector3 pos2 = _pos2;
         while (t < 1f)
         {
-            transf.position = Vector3.Lerp(pos1, pos2, t);
+            transf.position = Vector3.Lerp(_pos1, _pos2, t);
             yield return null;
             // Time advances after the yield, so the first frame draws the start position; the
             // final assignment snaps exactly to the target.
             t += Time.deltaTime / _timer;
         }
-        transf.position = pos2;
+        transf.position = _pos2;
         if(_visible)
         {
             // The monkey only becomes tappable once it reaches its peek point.

@@ -38,7 +38,7 @@ public class g5_Player : TouchReceiver
             return;
         if (gesture.type == CGesture.EType.tap || gesture.type == CGesture.EType.swipe)
         {
-            Vector3 _point = (Vector3)gesture.startPoint;
+            Vector3 _point = gesture.startPoint;
             // A zero-direction ray tests only colliders under the touch point, filtered by the
             // monkey layer mask.
             RaycastHit2D _hit = Physics2D.Raycast(m_Camera.ScreenToWorldPoint(_point), Vector2.zero, 3.1f, m_MonkeyMask);
