@@ -144,7 +144,7 @@ public class Game_6_Manager : Game_Manager
         f_last_deltaTime = Find.dt;
         m_Playing = true;
         
-        m_Obstacle_Manager.StartRespObtacle();
+        m_Obstacle_Manager.StartRespObstacle();
 
         m_Rhino.Initilization();
     }

@@ -12,7 +12,7 @@ public class Game_6_ObstacleManager : GameObj_Base
     public Transform[] m_RespLines = new Transform[3];
     /// <summary>
     /// x is the starting delay, y the floor it stops shrinking at, z the amount taken off per
-    /// StartRespObtacle call; with (2, 1, 0.01) it takes 100 calls to reach the floor.
+    /// StartRespObstacle call; with (2, 1, 0.01) it takes 100 calls to reach the floor.
     /// </summary>
     public Vector3 v_RespTime = new Vector3(2, 1, 0.01f);
     private float f_RespTime;
@@ -73,7 +73,7 @@ public class Game_6_ObstacleManager : GameObj_Base
         m_enabled = false;
     }
 
-    public void StartRespObtacle()
+    public void StartRespObstacle()
     {
         m_enabled = true; 
         t_RespDelay.Start(f_RespTime);
@@ -85,7 +85,7 @@ public class Game_6_ObstacleManager : GameObj_Base
         } 
     }
 
-    public void StopRespObtacle()
+    public void StopRespObstacle()
     {
         t_RespDelay.Stop();
         StopAllCoroutines();

@@ -92,9 +92,7 @@ public class g6_Obstacle_Rhino : g6_Obstacle
     void Down()
     {
         Vector3 _offset = m_Lines[i_Line + 1].position - m_Lines[i_Line].position;
-        float _offsetY = _offset.y;
-        float _offsetZ = _offset.z;
-        StartCoroutine(IChangeRoad(_offsetY, _offsetZ));
+        StartCoroutine(IChangeRoad(_offset.y, _offset.z));
         // The index is updated right away while the move animates, so lane checks see the target
         // lane.
         i_Line++;
@@ -102,9 +100,7 @@ public class g6_Obstacle_Rhino : g6_Obstacle
     void Up()
     {
         Vector3 _offset = m_Lines[i_Line - 1].position - m_Lines[i_Line].position;
-        float _offsetY = _offset.y;
-        float _offsetZ = _offset.z;
-        StartCoroutine(IChangeRoad(_offsetY, _offsetZ));
+        StartCoroutine(IChangeRoad(_offset.y, _offset.z));
         i_Line--;
     }
 

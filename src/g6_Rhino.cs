@@ -30,10 +30,10 @@ public class g6_Rhino : TouchReceiver
     public override void Init()
     {
         base.Init();
-        float f_left =  Scene_Manager.insta.m_AnchorLeft.position.x;
+        float _left =  Scene_Manager.insta.m_AnchorLeft.position.x;
         // Spawns in the middle lane, 0.1 in front of it in z, at the screen's left edge plus
         // m_Offset.x.
-        m_Spawn_Point = new Vector3(f_left + m_Offset.x, m_Lines[1].position.y, m_Lines[1].position.z - 0.1f);
+        m_Spawn_Point = new Vector3(_left + m_Offset.x, m_Lines[1].position.y, m_Lines[1].position.z - 0.1f);
     }
 
     public override void Init_AtStart()
@@ -69,7 +69,7 @@ public class g6_Rhino : TouchReceiver
         b_controlled = false;
     }
 
-    public void Stoppped()
+    public void Stopped()
     {
         m_Animator.StopAnimation();
     }
@@ -97,16 +97,12 @@ public class g6_Rhino : TouchReceiver
             if (_distY < -0.2f && i_currentLine > 0)
             {
                 Vector3 _offset = m_Lines[i_currentLine - 1].position - m_Lines[i_currentLine].position;
-                float _offsetY = _offset.y;
-                float _offsetZ = _offset.z;
-                StartCoroutine(IChangeRoad(_offsetY, _offsetZ));
+                StartCoroutine(IChangeRoad(_offset.y, _offset.z));
                 i_currentLine--;
             } else if (_distY > 0.2f && i_currentLine <= 1)
             {
                 Vector3 _offset = m_Lines[i_currentLine + 1].position - m_Lines[i_currentLine].position;
-                float _offsetY = _offset.y;
-                float _offsetZ = _offset.z;
-                StartCoroutine(IChangeRoad(_offsetY, _offsetZ));
+                StartCoroutine(IChangeRoad(_offset.y, _offset.z));
                 i_currentLine++;
             }
         }
@@ -193,7 +189,7 @@ public class g6_Rhino : TouchReceiver
                     if (b_controlled)
                     {
                         m_LastObstacle = col;
-                        if (b_controlled) m_Blinker.Play();
+                        m_Blinker.Play();
                         _obstacle.Touched();
                         SoundManager.insta.PlaySound(ESound.s_Collision);
                         StartCoroutine(ISlowDown(true));
@@ -206,7 +202,7 @@ public class g6_Rhino : TouchReceiver
                 {
                     m_LastObstacle = col;
                     b_deferredKick = true;
-                    if (b_controlled) m_Blinker.Play();
+                    m_Blinker.Play();
                     _obstacle.Touched();
                     SoundManager.insta.PlaySound(ESound.s_Collision);
                 }
@@ -234,16 +230,12 @@ public class g6_Rhino : TouchReceiver
         if (i_currentLine > 0)
         {
             Vector3 _offset = m_Lines[i_currentLine - 1].position - m_Lines[i_currentLine].position;
-            float _offsetY = _offset.y;
-            float _offsetZ = _offset.z;
-            StartCoroutine(IChangeRoad(_offsetY, _offsetZ));
+            StartCoroutine(IChangeRoad(_offset.y, _offset.z));
             i_currentLine--;
         } else if(i_currentLine == 0)
         {
             Vector3 _offset = m_Lines[i_currentLine + 1].position - m_Lines[i_currentLine].position;
-            float _offsetY = _offset.y;
-            float _offsetZ = _offset.z;
-            StartCoroutine(IChangeRoad(_offsetY, _offsetZ));
+            StartCoroutine(IChangeRoad(_offset.y, _offset.z));
             i_currentLine++;
         }
     }
