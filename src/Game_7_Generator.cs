@@ -23,7 +23,7 @@ public class Game_7_Generator : GameObj_Base
 
     private Vector2 _negative = new Vector2(-1, -1);
     
-    public Vector2 v_Obstacle_Count_Range = new Vector3(1, 2);
+    public Vector2 v_Obstacle_Count_Range = new Vector2(1, 2);
 
     float f_Next_Road;
 
@@ -113,7 +113,7 @@ public class Game_7_Generator : GameObj_Base
             }
         }
 
-        int repit_y = 0;
+        int _tries = 0;
         bool _not_empty;
 
         // Rerolls the row up to 100 times until at least one lane holds a plain or dotted leaf;
@@ -133,7 +133,7 @@ public class Game_7_Generator : GameObj_Base
                         if (rand >= m_Obstacles[i]._temp_range.x && rand < m_Obstacles[i]._temp_range.y)
                         {
                             e_Line[0] = m_Obstacles[i]._name;
-                            if (m_Obstacles[i]._name == EG7Obstacle.leaf_dotted || m_Obstacles[i]._name == 0)
+                            if (m_Obstacles[i]._name == EG7Obstacle.leaf_dotted || m_Obstacles[i]._name == EG7Obstacle.leaf_solid)
                             {
                                 _not_empty = true;
                             }
@@ -153,7 +153,7 @@ public class Game_7_Generator : GameObj_Base
                         if (rand >= m_Obstacles[i]._temp_range.x && rand < m_Obstacles[i]._temp_range.y)
                         {
                             e_Line[1] = m_Obstacles[i]._name;
-                            if (m_Obstacles[i]._name == EG7Obstacle.leaf_dotted || m_Obstacles[i]._name == 0)
+                            if (m_Obstacles[i]._name == EG7Obstacle.leaf_dotted || m_Obstacles[i]._name == EG7Obstacle.leaf_solid)
                             {
                                 _not_empty = true;
                             }
@@ -173,7 +173,7 @@ public class Game_7_Generator : GameObj_Base
                         if (rand >= m_Obstacles[i]._temp_range.x && rand < m_Obstacles[i]._temp_range.y)
                         {
                             e_Line[2] = m_Obstacles[i]._name;
-                            if (m_Obstacles[i]._name == EG7Obstacle.leaf_dotted || m_Obstacles[i]._name == 0)
+                            if (m_Obstacles[i]._name == EG7Obstacle.leaf_dotted || m_Obstacles[i]._name == EG7Obstacle.leaf_solid)
                             {
                                 _not_empty = true;
                             }
@@ -183,8 +183,8 @@ public class Game_7_Generator : GameObj_Base
                 }
             }
 
-            repit_y++;
-        } while (!_not_empty && repit_y < 100);
+            _tries++;
+        } while (!_not_empty && _tries < 100);
 
         // Spawns at the row height before moving it on, so the first row is at -0.5.
         SpawnObstacles(f_Y_spawn);
@@ -381,17 +381,17 @@ public class Game_7_Generator : GameObj_Base
             i_coint_Line = -1;
 
             l_leafs_temp.Clear();
-            if (e_Line[0] == 0 || e_Line[0] == EG7Obstacle.leaf_dotted)
+            if (e_Line[0] == EG7Obstacle.leaf_solid || e_Line[0] == EG7Obstacle.leaf_dotted)
             {
                 l_leafs_temp.Add(0);
             }
 
-            if (e_Line[1] == 0 || e_Line[1] == EG7Obstacle.leaf_dotted)
+            if (e_Line[1] == EG7Obstacle.leaf_solid || e_Line[1] == EG7Obstacle.leaf_dotted)
             {
                 l_leafs_temp.Add(1);
             }
 
-            if (e_Line[2] == 0 || e_Line[2] == EG7Obstacle.leaf_dotted)
+            if (e_Line[2] == EG7Obstacle.leaf_solid || e_Line[2] == EG7Obstacle.leaf_dotted)
             {
                 l_leafs_temp.Add(2);
             }

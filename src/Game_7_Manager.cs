@@ -95,11 +95,11 @@ public class Game_7_Manager : Game_Manager
 			{
 				for (int j = 0; j < m_Generator.m_Obstacles [i]._obstacles.Length; j++) 
 				{
-					float t = (m_Generator.m_Obstacles [i]._obstacles [j].transf.position - Vector3.zero).magnitude;
+					float _distance = (m_Generator.m_Obstacles [i]._obstacles [j].transf.position - Vector3.zero).magnitude;
 
-					if (t < _length) 
+					if (_distance < _length) 
 					{
-						_length = t;
+						_length = _distance;
 						_obstacle = m_Generator.m_Obstacles [i]._obstacles [j];
 					}
 				}

@@ -179,7 +179,7 @@ public class g7_Frog : TouchReceiver
 
                     // Plain leaves (value 0) and dotted leaves give control back; newspaper sinks
                     // at once; other types leave the frog disabled.
-                    if (m_Last_Leaf.m_name == 0 || m_Last_Leaf.m_name == EG7Obstacle.leaf_dotted)
+                    if (m_Last_Leaf.m_name == EG7Obstacle.leaf_solid || m_Last_Leaf.m_name == EG7Obstacle.leaf_dotted)
                     {
                         m_enabled = true;
                         m_Idle_Body.SetActive(true);
