@@ -61,7 +61,7 @@ public class Game_8_Manager : Game_Manager
 	private float f_last_deltaTime;
 	public Obj_Shaker m_Camera_Shaker;
 
-	private int b_First;
+	private int i_First;
 
 	public TimeScale m_Text_Scale;
 	public TextMesh m_Text_text;
@@ -83,7 +83,7 @@ public class Game_8_Manager : Game_Manager
 		m_Playing = false;
 		m_last_platform = null;
 		m_new_platform = null;
-		b_First = 0;
+		i_First = 0;
 
 		// All rows start at the screen's left anchor; the road starts 1 unit to the right of it.
 		float _edge = Scene_Manager.insta.m_AnchorLeft.position.x;
@@ -111,7 +111,7 @@ public class Game_8_Manager : Game_Manager
 		}
 
 		// Five platforms are laid first; the first three follow the fixed low, low, high pattern
-		// of b_First.
+		// of i_First.
 		Next_Road();
 		Next_Road();
 		Next_Road();
@@ -131,16 +131,16 @@ public class Game_8_Manager : Game_Manager
 
 		// Platform 1 sits low with the penguin on it, 2 sits low at the same-height gap, and 3
 		// sits high at the other-height gap.
-		if (b_First < 3) 
+		if (i_First < 3) 
 		{
-			b_First++;
-			if (b_First == 1) 
+			i_First++;
+			if (i_First == 1) 
 			{
 				float _y = v_Y_range.x;
 				m_new_platform.transf.position = new Vector3 (f_last_Road_X, _y, m_new_platform.transf.position.z);
 				m_Pinguin.transf.position = m_new_platform.transf.position + m_Pinguin.m_Offset;
 			} 
-			else if (b_First == 2) 
+			else if (i_First == 2) 
 			{
 				float _y = v_Y_range.x;
 				// Centre-to-centre distance is half of each width plus a gap, e.g. widths 1 and
@@ -151,7 +151,7 @@ public class Game_8_Manager : Game_Manager
 				// the platform is parented to it.
 				m_new_platform.transf.position = new Vector3 (f_last_Road_X + m_Road.localPosition.x, _y, m_new_platform.transf.position.z);
 			} 
-			else if (b_First == 3) 
+			else if (i_First == 3) 
 			{
 				float _y = v_Y_range.y;
 				float _add_x = m_new_platform.m_Collider.size.x / 2f + m_last_platform.m_Collider.size.x / 2f;

@@ -157,7 +157,7 @@ public class Game_8_Platform_Manager : GameObj_Base
 
         // Remembers whether the previous platform had an obstacle, so two platforms in a row never
         // both get one.
-        bool _last_platform = b_last_platform_obstacle;
+        bool _last_had_obstacle = b_last_platform_obstacle;
         float _last_X_obstacle = 0; // нужно для монет - не ставить на препятствие
 
         // вставка препятствия
@@ -179,7 +179,7 @@ public class Game_8_Platform_Manager : GameObj_Base
         }
         // Clears the flag only when the previous platform had the obstacle, so the platform after
         // an obstacle-free one can have one again.
-        if (b_last_platform_obstacle && _last_platform) b_last_platform_obstacle = false;
+        if (b_last_platform_obstacle && _last_had_obstacle) b_last_platform_obstacle = false;
 
         // вставка монет
         i_coint_counter++;

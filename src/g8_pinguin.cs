@@ -219,8 +219,8 @@ public class g8_pinguin : TouchReceiver
 			{
 				if (_hits [i].collider.CompareTag ("Road")) 
 				{
-					g8_platform _col = _hits [i].collider.transform.GetComponent<g8_platform> ();
-					if (_col != null) 
+					g8_platform _platform = _hits [i].collider.transform.GetComponent<g8_platform> ();
+					if (_platform != null) 
 					{
 						_value = false;
 					}
