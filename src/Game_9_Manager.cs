@@ -125,7 +125,7 @@ public class Game_9_Manager : Game_Manager
                 // позиция
                 m_Front_Scrolls_1_Obj[nn].transform.localPosition = new Vector3(f_last_Front1_X, 
                     m_Front_Scrolls_1_Obj[nn].transform.localPosition.y, 
-                    m_Front_Scrolls_1_Obj[nn].transform.localPosition.z); ;
+                    m_Front_Scrolls_1_Obj[nn].transform.localPosition.z);
                 // включение
                 m_Front_Scrolls_1_Obj[nn].SetActive(true);
                 // меняем позицию спавна
@@ -144,7 +144,7 @@ public class Game_9_Manager : Game_Manager
                 // позиция
                 m_Medium_Scrolls_Obj[nn].transform.localPosition = new Vector3(f_last_Medium_X,
                     m_Medium_Scrolls_Obj[nn].transform.localPosition.y,
-                    m_Medium_Scrolls_Obj[nn].transform.localPosition.z); ;
+                    m_Medium_Scrolls_Obj[nn].transform.localPosition.z);
                 // включение
                 m_Medium_Scrolls_Obj[nn].SetActive(true);
                 // меняем позицию спавна
@@ -161,7 +161,7 @@ public class Game_9_Manager : Game_Manager
                 // позиция
                 m_Back_Scrolls_Obj[nn].transform.localPosition = new Vector3(f_last_Back_X,
                     m_Back_Scrolls_Obj[nn].transform.localPosition.y,
-                    m_Back_Scrolls_Obj[nn].transform.localPosition.z); ;
+                    m_Back_Scrolls_Obj[nn].transform.localPosition.z);
                 // включение
                 m_Back_Scrolls_Obj[nn].SetActive(true);
                 // меняем позицию спавна
@@ -213,16 +213,16 @@ public class Game_9_Manager : Game_Manager
             m_Road.position += m_Road_Speed * f_RoadSpeedMult * f_last_deltaTime;
 
             // анимация дельфина
-            float _Dolphin_AnimationSpeed = (m_Road_Speed.x / m_Road_Speed_Def.x) * f_RoadSpeedMult* f_last_deltaTime; // относ. скорость игры
+            float _time_factor = (m_Road_Speed.x / m_Road_Speed_Def.x) * f_RoadSpeedMult* f_last_deltaTime; // относ. скорость игры
 
             // первый скин
-            m_Front_Scroll_1.position += m_Front_Scroll_1_Speed * _Dolphin_AnimationSpeed;
+            m_Front_Scroll_1.position += m_Front_Scroll_1_Speed * _time_factor;
 
             // второй скин
-            m_Medium_Scroll.position += m_Medium_Scroll_Speed * _Dolphin_AnimationSpeed;
+            m_Medium_Scroll.position += m_Medium_Scroll_Speed * _time_factor;
 
             // третий скин
-            m_Back_Scroll.position += m_Back_Scroll_Speed * _Dolphin_AnimationSpeed;
+            m_Back_Scroll.position += m_Back_Scroll_Speed * _time_factor;
         }
 
     }
