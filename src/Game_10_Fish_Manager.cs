@@ -184,7 +184,7 @@ public class Game_10_Fish_Manager : GameObj_Base
         float min_dist_of = 0.2f;
         bool b_first = true;
         bool b_second = true;
-        bool b_thrid = true;
+        bool b_third = true;
 
         for (int i = 0; i < m_Fishes.Length; i++)
             if (m_Fishes[i].Obj.activeSelf)
@@ -203,18 +203,18 @@ public class Game_10_Fish_Manager : GameObj_Base
                 else if (Mathf.Abs(m_Fishes[i].transf.position.x - m_Offset.z) <= 0.01f)
                 {
                     float _y_dist = Mathf.Abs(m_Fishes[i].transf.position.y - _turtlePos.y);
-                    if (_y_dist < min_dist && _y_dist > min_dist_of) b_thrid = false;
+                    if (_y_dist < min_dist && _y_dist > min_dist_of) b_third = false;
                 }
             }
 
-        float f_t_o = m_Turtle.f_Y_swim_offset;
+        float _swim_offset = m_Turtle.f_Y_swim_offset;
         if (b_first)
             for (int i = 0; i < m_Circles.Length; i++)
                 if (!m_Circles[i].Obj.activeSelf)
                 {
                     // Hints are placed one swim step ahead of the turtle in each lane that is
                     // open.
-                    m_Circles[i].transf.position = new Vector3(m_Offset.x, _turtlePos.y + f_t_o, m_Circles[i].transf.position.z);
+                    m_Circles[i].transf.position = new Vector3(m_Offset.x, _turtlePos.y + _swim_offset, m_Circles[i].transf.position.z);
                     m_Circles[i].Play();
                     m_Circles[i].transf.SetParent(m_RiverRoad);
 
@@ -225,18 +225,18 @@ public class Game_10_Fish_Manager : GameObj_Base
             for (int i = 0; i < m_Circles.Length; i++)
                 if (!m_Circles[i].Obj.activeSelf)
                 {
-                    m_Circles[i].transf.position = new Vector3(m_Offset.y, _turtlePos.y + f_t_o, m_Circles[i].transf.position.z);
+                    m_Circles[i].transf.position = new Vector3(m_Offset.y, _turtlePos.y + _swim_offset, m_Circles[i].transf.position.z);
                     m_Circles[i].Play();
                     m_Circles[i].transf.SetParent(m_RiverRoad);
 
                     m_Circles[i].Obj.SetActive(true);
                     break;
                 }
-        if (b_thrid)
+        if (b_third)
             for (int i = 0; i < m_Circles.Length; i++)
                 if (!m_Circles[i].Obj.activeSelf)
                 {
-                    m_Circles[i].transf.position = new Vector3(m_Offset.z, _turtlePos.y + f_t_o, m_Circles[i].transf.position.z);
+                    m_Circles[i].transf.position = new Vector3(m_Offset.z, _turtlePos.y + _swim_offset, m_Circles[i].transf.position.z);
                     m_Circles[i].Play();
                     m_Circles[i].transf.SetParent(m_RiverRoad);
 

@@ -13,14 +13,14 @@ public class Game_10_Manager : Game_Manager
     public Game_10_Fish_Manager m_Generator;
     public g1_road_detector m_Road_Detector;
 
-    [Header("Road Scolls")]
+    [Header("Road Scrolls")]
     public Transform m_Road;
     public GameObject[] m_Road_Scrolls_Obj;
     float f_last_Road_Y;
     public Vector3 m_Road_Speed = new Vector3(-1, 0, 0);
     float f_delta_road_Y = 2;
 
-    [Header("Water Scolls")]
+    [Header("Water Scrolls")]
     public Transform m_Water;
     public GameObject[] m_Water_Scrolls_Obj;
     float f_last_Water_Y;
