@@ -11,7 +11,7 @@ public class Game_11_Level_Generator : GameObj_Base {
     public float m_cell_step = 0.5f;
     public Transform m_Left_Bottom_Coner;
     private bool[,] b_Cells;
-    private Vector3[,] b_CellsPos;
+    private Vector3[,] v_CellsPos;
     
     private float f_Min_Stone_Distance = 0.49f;
     private float f_Min_Bush_Distance = 0.75f;
@@ -44,7 +44,7 @@ public class Game_11_Level_Generator : GameObj_Base {
         // The grid is sized once here, so changing m_cells_size after Init leaves the arrays at
         // the old size.
         b_Cells = new bool[m_cells_size.x, m_cells_size.y];
-        b_CellsPos = new Vector3[m_cells_size.x, m_cells_size.y];
+        v_CellsPos = new Vector3[m_cells_size.x, m_cells_size.y];
         m_Blocks = new g11_obstacle[m_Block_Points.Length];
     }
     public override void Init_AtStart() {
@@ -57,23 +57,23 @@ public class Game_11_Level_Generator : GameObj_Base {
     }
 
     public void GenerateMap() {
-        for (int x = 0; x < m_Stones.Length; x++) {
-            m_Stones[x].Obj.SetActive(false);
+        for (int i = 0; i < m_Stones.Length; i++) {
+            m_Stones[i].Obj.SetActive(false);
         }
         for (int i = 0; i < m_Bushes.Length; i++) {
             m_Bushes[i].Obj.SetActive(false);
         }
-        for (int b = 0; b < m_Foods.Length; b++) {
-            m_Foods[b].Obj.SetActive(false);
+        for (int i = 0; i < m_Foods.Length; i++) {
+            m_Foods[i].Obj.SetActive(false);
         }
-        for (int n = 0; n < m_Coins.Length; n++) {
-            m_Coins[n].Obj.SetActive(false);
+        for (int i = 0; i < m_Coins.Length; i++) {
+            m_Coins[i].Obj.SetActive(false);
         }
         //Заполнение сетки ячеек карты
         for (int i = 0; i < m_cells_size.x; i++) {
             for (int j = 0; j < m_cells_size.y; j++) {
                 b_Cells[i, j] = true;
-                b_CellsPos[i, j] = m_Left_Bottom_Coner.position + new Vector3(i * m_cell_step, j * m_cell_step, 0);
+                v_CellsPos[i, j] = m_Left_Bottom_Coner.position + new Vector3(i * m_cell_step, j * m_cell_step, 0);
             }
         }
         //Отключение обязательных для генерации ячеек
@@ -119,7 +119,7 @@ public class Game_11_Level_Generator : GameObj_Base {
     /// kept.
     /// </summary>
     private void GenerateStones() {
-        int _value = 0;
+        int _retries = 0;
 
     // Random.Range on floats is inclusive at both ends, so rounding a range of (2, 4) gives 2, 3
     // or 4, with 2 and 4 each about half as likely as 3.
@@ -152,7 +152,7 @@ public class Game_11_Level_Generator : GameObj_Base {
             // Example: with 4 free stones, Random.value * 3 rounded gives 0 to 3, so the first and
             // last indices are picked less often.
             int _OTindex = Mathf.RoundToInt(Random.value * (m_obst_temp.Count - 1));
-            m_obst_temp[_OTindex].transf.position = b_CellsPos[_x, _y] + m_obst_temp[_OTindex].m_Offset;
+            m_obst_temp[_OTindex].transf.position = v_CellsPos[_x, _y] + m_obst_temp[_OTindex].m_Offset;
             m_obst_temp[_OTindex].transf.localScale = Vector3.one;
             m_obst_temp[_OTindex].Obj.SetActive(true);
 
@@ -186,7 +186,7 @@ public class Game_11_Level_Generator : GameObj_Base {
 
         // A failed layout hides every stone, including ones from earlier levels, and gives its
         // cells back before another try.
-        if (!_isOK && _value < 5) {
+        if (!_isOK && _retries < 5) {
             for (int i = 0; i < m_Stones.Length; i++) {
                 if (m_Stones[i].Obj.activeSelf) {
                     m_Stones[i].Obj.SetActive(false);
@@ -196,7 +196,7 @@ public class Game_11_Level_Generator : GameObj_Base {
             for (int i = 0; i < m_cells_temp.Count; i++) {
                 b_Cells[m_cells_temp[i].x, m_cells_temp[i].y] = true;
             }
-            _value++;
+            _retries++;
             goto tag1;
         }
     }
@@ -206,7 +206,7 @@ public class Game_11_Level_Generator : GameObj_Base {
     /// stones but using f_Min_Bush_Distance.
     /// </summary>
     private void GenerateBushes() {
-        int _value = 0;
+        int _retries = 0;
 
     tag1:
         int _bush_size = Mathf.RoundToInt(Random.Range(m_current_level_info._bush_count.x, m_current_level_info._bush_count.y));
@@ -235,7 +235,7 @@ public class Game_11_Level_Generator : GameObj_Base {
             int _OTindex = Mathf.RoundToInt(Random.value * (m_obst_temp.Count - 1));
             // The midpoint of opposite corners is the centre of the 2x2 block: cells (0,0) and
             // (1,1) with a step of 0.5 give an offset of (0.25, 0.25).
-            m_obst_temp[_OTindex].transf.position = (b_CellsPos[_x, _y] + b_CellsPos[_x + 1, _y + 1]) / 2 + m_obst_temp[_OTindex].m_Offset;
+            m_obst_temp[_OTindex].transf.position = (v_CellsPos[_x, _y] + v_CellsPos[_x + 1, _y + 1]) / 2 + m_obst_temp[_OTindex].m_Offset;
             m_obst_temp[_OTindex].Obj.SetActive(true);
 
             //Запись активных
@@ -272,7 +272,7 @@ public class Game_11_Level_Generator : GameObj_Base {
             }
         }
 
-        if (!_isOK && _value < 5) {
+        if (!_isOK && _retries < 5) {
             for (int i = 0; i < m_Bushes.Length; i++) {
                 if (m_Bushes[i].Obj.activeSelf) {
                     m_Bushes[i].Obj.SetActive(false);
@@ -282,7 +282,7 @@ public class Game_11_Level_Generator : GameObj_Base {
             for (int i = 0; i < m_cells_temp.Count; i++) {
                 b_Cells[m_cells_temp[i].x, m_cells_temp[i].y] = true;
             }
-            _value++;
+            _retries++;
             goto tag1;
         }
     }
@@ -292,7 +292,7 @@ public class Game_11_Level_Generator : GameObj_Base {
     /// last row and column.
     /// </summary>
     private void GenerateFoods() {
-        int _value = 0;
+        int _retries = 0;
 
     tag1:
         int _food_size = m_current_level_info._food_count;
@@ -319,7 +319,7 @@ public class Game_11_Level_Generator : GameObj_Base {
                 goto tag2;
             }
             int _OTindex = Mathf.RoundToInt(Random.value * (m_obst_temp.Count - 1));
-            m_obst_temp[_OTindex].transf.position = b_CellsPos[_x, _y] + m_obst_temp[_OTindex].m_Offset;
+            m_obst_temp[_OTindex].transf.position = v_CellsPos[_x, _y] + m_obst_temp[_OTindex].m_Offset;
             m_obst_temp[_OTindex].transf.localScale = Vector3.one;
             m_obst_temp[_OTindex].Obj.SetActive(true);
 
@@ -351,7 +351,7 @@ public class Game_11_Level_Generator : GameObj_Base {
             }
         }
 
-        if (!_isOK && _value < 5) {
+        if (!_isOK && _retries < 5) {
             for (int i = 0; i < m_Foods.Length; i++) {
                 if (m_Foods[i].Obj.activeSelf) {
                     m_Foods[i].Obj.SetActive(false);
@@ -361,7 +361,7 @@ public class Game_11_Level_Generator : GameObj_Base {
             for (int i = 0; i < m_cells_temp.Count; i++) {
                 b_Cells[m_cells_temp[i].x, m_cells_temp[i].y] = true;
             }
-            _value++;
+            _retries++;
             goto tag1;
         }
     }

@@ -32,7 +32,7 @@ public class g11_Snake_Line : TouchReceiver
     public int i_Fruit_taken;
     public int i_LenMax = 60;
     public int i_Len = 50;
-    private int i_Target_Fruits_Count;
+    private int i_Target_Fruits_Taken;
     private int i_Target_Fruits;
     private bool b_move;
     private bool b_play;
@@ -47,7 +47,7 @@ public class g11_Snake_Line : TouchReceiver
     public void Target_Fruits_Count(int _targetCount)
     {
         i_Target_Fruits = _targetCount;
-        i_Target_Fruits_Count = 0;
+        i_Target_Fruits_Taken = 0;
     }
     public void StopMove()
     {
@@ -69,7 +69,7 @@ public class g11_Snake_Line : TouchReceiver
     public override void Init_AtStart()
     {
         Vector3 __start_pos = new Vector3(0, -0.1f, 0.5f);
-        m_Painter.i_MaxLen = Mathf.Min(i_Len + i_Level * 4, i_LenMax); ;
+        m_Painter.i_MaxLen = Mathf.Min(i_Len + i_Level * 4, i_LenMax);
         m_Painter.DrawStart(true, __start_pos);
         for (int i = 0; i < m_Painter.i_MaxLen - 1; i++)
         {
@@ -149,9 +149,9 @@ public class g11_Snake_Line : TouchReceiver
                         {
                             SoundManager.insta.PlaySound(a_Eat_Fruit);
                             i_Fruit_taken++;
-                            i_Target_Fruits_Count++;
+                            i_Target_Fruits_Taken++;
 
-                            if (i_Target_Fruits_Count >= i_Target_Fruits)
+                            if (i_Target_Fruits_Taken >= i_Target_Fruits)
                             {
                                 // + level
                                 Scene_Manager.insta.m_current_manager.Taken();
@@ -276,58 +276,48 @@ public class g11_Snake_Line : TouchReceiver
 
         if (_left)
         {
-            bool __success = false;
             if (v_Dir == Vector2.up)
             {
                 v_Dir = Vector2.left;
                 m_Head.rotation = Quaternion.Euler(new Vector3(0, 0, 90));  // повернуть голову
-                __success = true;
             }
-            else if (v_Dir == Vector2.left && !__success)
+            else if (v_Dir == Vector2.left)
             {
                 v_Dir = Vector2.down;
                 m_Head.rotation = Quaternion.Euler(new Vector3(0, 0, 180));  // повернуть голову
-                __success = true;
             }
-            else if (v_Dir == Vector2.down && !__success)
+            else if (v_Dir == Vector2.down)
             {
                 v_Dir = Vector2.right;
                 m_Head.rotation = Quaternion.Euler(new Vector3(0, 0, 270));  // повернуть голову
-                __success = true;
             }
-            else if (v_Dir == Vector2.right && !__success)
+            else if (v_Dir == Vector2.right)
             {
                 v_Dir = Vector2.up;
                 m_Head.rotation = Quaternion.Euler(new Vector3(0, 0, 0));  // повернуть голову
-                __success = true;
             }
         }
         else
         {
-            bool __success = false;
             if (v_Dir == Vector2.up)
             {
                 v_Dir = Vector2.right;
                 m_Head.rotation = Quaternion.Euler(new Vector3(0, 0, 270));  // повернуть голову
-                __success = true;
             }
-            else if (v_Dir == Vector2.right && !__success)
+            else if (v_Dir == Vector2.right)
             {
                 v_Dir = Vector2.down;
                 m_Head.rotation = Quaternion.Euler(new Vector3(0, 0, 180));  // повернуть голову
-                __success = true;
             }
-            else if (v_Dir == Vector2.down && !__success)
+            else if (v_Dir == Vector2.down)
             {
                 v_Dir = Vector2.left;
                 m_Head.rotation = Quaternion.Euler(new Vector3(0, 0, 90));  // повернуть голову
-                __success = true;
             }
-            else if (v_Dir == Vector2.left && !__success)
+            else if (v_Dir == Vector2.left)
             {
                 v_Dir = Vector2.up;
                 m_Head.rotation = Quaternion.Euler(new Vector3(0, 0, 0));  // повернуть голову
-                __success = true;
             }           
         }
 
