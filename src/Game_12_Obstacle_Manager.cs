@@ -265,7 +265,7 @@ public class Game_12_Obstacle_Manager : GameObj_Base
             {
                 sign_count = 0;
                 sign_count_need = Random.Range(sign_need_range.x, sign_need_range.y);
-                bool add = Random.value < 0.5f ? true : false;
+                bool add = Random.value < 0.5f;
                 m_Trees_Lines[i].GetChild(0).gameObject.SetActive(add);
                 m_Trees_Lines[i].GetChild(1).gameObject.SetActive(!add);
             }
@@ -314,7 +314,7 @@ public class Game_12_Obstacle_Manager : GameObj_Base
         {
             if (_road_count >= m_Levels_Info[i]._road_range.x && _road_count <= m_Levels_Info[i]._road_range.y)
             {
-                chance = Random.value <= m_Levels_Info[i]._croco_red_chance ? true : false;
+                chance = Random.value <= m_Levels_Info[i]._croco_red_chance;
                 break;
             }
         }
@@ -539,7 +539,7 @@ public class Game_12_Obstacle_Manager : GameObj_Base
                         {
                             sign_count = 0;
                             sign_count_need = Random.Range(sign_need_range.x, sign_need_range.y);
-                            bool add = Random.value < 0.5f ? true : false;
+                            bool add = Random.value < 0.5f;
                             m_Trees_Lines[i].GetChild(0).gameObject.SetActive(add);
                             m_Trees_Lines[i].GetChild(1).gameObject.SetActive(!add);
                         }
