@@ -81,7 +81,7 @@ public class Animals_Manager : GameObj_Base {
 
 				_load = PlayerPrefs.GetString (_key);
 
-				_onMap = (_load[0] == 'y') ? true : false;
+				_onMap = _load[0] == 'y';
 
 				// Two digit characters make one value, e.g. '4','2' gives 42; a non-digit
 				// character reads as 0.
@@ -114,7 +114,7 @@ public class Animals_Manager : GameObj_Base {
 
 			string _save = string.Empty;
 
-			_save += (m_Animals_Selectors[i].b_Purchased == true) ? "y" : "n";
+			_save += m_Animals_Selectors[i].b_Purchased ? "y" : "n";
 
 			// Values are rounded and clamped so each need always fits in two characters.
 			int _num = Mathf.RoundToInt (Mathf.Clamp (m_Animals_Selectors [i].m_Need_Food.f_Value, 0, 99));

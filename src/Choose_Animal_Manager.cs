@@ -63,7 +63,7 @@ public class Choose_Animal_Manager : Game_Manager {
 		for (int i = 0; i < m_Predator.Length; i++) {
 
 			// Only the group matching g_AnimalsChoosed is shown; the others stay hidden.
-			m_Predator [i].Obj.SetActive (Global.g_AnimalsChoosed == 4 ? true : false);
+			m_Predator [i].Obj.SetActive (Global.g_AnimalsChoosed == 4);
 
 			if (m_Predator [i].Obj.activeSelf) {
 				m_Predator [i].Check_Emotion ();
@@ -72,7 +72,7 @@ public class Choose_Animal_Manager : Game_Manager {
 
 		for (int i = 0; i < m_Herbevores.Length; i++) {
 
-			m_Herbevores [i].Obj.SetActive (Global.g_AnimalsChoosed == 3 ? true : false);
+			m_Herbevores [i].Obj.SetActive (Global.g_AnimalsChoosed == 3);
 
 			if (m_Herbevores [i].Obj.activeSelf) {
 				m_Herbevores [i].Check_Emotion ();
@@ -81,7 +81,7 @@ public class Choose_Animal_Manager : Game_Manager {
 
 		for (int i = 0; i < m_Waterfowl.Length; i++) {
 
-			m_Waterfowl [i].Obj.SetActive (Global.g_AnimalsChoosed == 2 ? true : false);
+			m_Waterfowl [i].Obj.SetActive (Global.g_AnimalsChoosed == 2);
 
 			if (m_Waterfowl [i].Obj.activeSelf) {
 				m_Waterfowl [i].Check_Emotion ();
@@ -90,7 +90,7 @@ public class Choose_Animal_Manager : Game_Manager {
 
 		for (int i = 0; i < m_Reptiloids.Length; i++) {
 
-			m_Reptiloids [i].Obj.SetActive (Global.g_AnimalsChoosed == 1 ? true : false);
+			m_Reptiloids [i].Obj.SetActive (Global.g_AnimalsChoosed == 1);
 
 			if (m_Reptiloids [i].Obj.activeSelf) {
 				m_Reptiloids [i].Check_Emotion ();
@@ -263,11 +263,11 @@ public class Choose_Animal_Manager : Game_Manager {
 	
 		yield return new WaitForSeconds (_delay);
 
-		bool _side = (Random.value > 0.5f) ? true : false;
+		bool _side = Random.value > 0.5f;
 
 		m_Visitors [_num].Spawn (_side ? m_FirstPoint_1 : m_FirstPoint_2, _side ? m_MovePoints_1 : m_MovePoints_2, true);
 
-		m_Visitors [_num].b_GoTo_Exit = (Random.value > 0.5f) ? true : false;
+		m_Visitors [_num].b_GoTo_Exit = Random.value > 0.5f;
 
 		i_moved_Visitors++;
 
@@ -421,7 +421,7 @@ public class Choose_Animal_Manager : Game_Manager {
 		for (int i = 0; i < m_Popup_Animals.Length; i++) {
 		
 			// i_Game_Number is 1-based, so popup index is the game number minus one.
-			m_Popup_Animals [i].SetActive ((_animalScript.i_Game_Number - 1 == i) ? true : false);
+			m_Popup_Animals [i].SetActive (_animalScript.i_Game_Number - 1 == i);
 		}
 
 		m_Popup_Animals [_animalScript.i_Game_Number - 1].SetActive (true);

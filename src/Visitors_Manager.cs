@@ -86,7 +86,7 @@ public class Visitors_Manager : Game_Manager {
 			e_bus_state = EBus.first_run;
 			t_Bus.Start(f_Bus_First_Arrival_Delay);
 
-			if (Scene_Manager.insta.m_current_manager == (Game_Manager)Scene_Manager.insta.m_ChooseSelect_manager)
+			if (Scene_Manager.insta.m_current_manager == Scene_Manager.insta.m_ChooseSelect_manager)
 				SoundManager.insta.PlaySound(a_Bus_MoveOn);
 		}
 		else if	(Global.g_Bus_state == 1)	{	// готов собраться и выехать в зоо
@@ -119,7 +119,7 @@ public class Visitors_Manager : Game_Manager {
 						m_Bus.StartMove(m_Bus_Point_start.position);
 						t_Bus.Start(f_Bus_Move);
 
-						if (Scene_Manager.insta.m_current_manager == (Game_Manager)Scene_Manager.insta.m_ChooseSelect_manager && Scene_Manager.insta.m_fader.m_active)
+						if (Scene_Manager.insta.m_current_manager == Scene_Manager.insta.m_ChooseSelect_manager && Scene_Manager.insta.m_fader.m_active)
 							SoundManager.insta.PlaySound(a_Bus_MoveOn);
 						break;
 					case EBus.move1:	
@@ -136,7 +136,7 @@ public class Visitors_Manager : Game_Manager {
 						m_Bus.StartMove(m_Bus_Point_unloads.position);
 						t_Bus.Start(f_Bus_Move);
 
-						if (Scene_Manager.insta.m_current_manager == (Game_Manager)Scene_Manager.insta.m_ChooseSelect_manager && Scene_Manager.insta.m_fader.m_active)
+						if (Scene_Manager.insta.m_current_manager == Scene_Manager.insta.m_ChooseSelect_manager && Scene_Manager.insta.m_fader.m_active)
 							SoundManager.insta.PlaySound(a_Bus_MoveOff);
 						break;
 					case EBus.move2:	
@@ -203,7 +203,7 @@ public class Visitors_Manager : Game_Manager {
 				// Random.value can be 1, so rounding covers 0..Count-1 inclusive, with the two end
 				// indexes half as likely.
 				int _rndPers = Mathf.RoundToInt(Random.value * (m_visitors_temp.Count - 1));
-				bool _visible = Scene_Manager.insta.m_Choose_Section.activeSelf && !Scene_Manager.insta.m_fader.m_active || Scene_Manager.insta.m_Choose_Section.activeSelf && Scene_Manager.insta.m_fader.m_active && Scene_Manager.insta.m_new_Scene == Scene_Manager.insta.m_Choose_Section ? true : false;
+				bool _visible = Scene_Manager.insta.m_Choose_Section.activeSelf && !Scene_Manager.insta.m_fader.m_active || Scene_Manager.insta.m_Choose_Section.activeSelf && Scene_Manager.insta.m_fader.m_active && Scene_Manager.insta.m_new_Scene == Scene_Manager.insta.m_Choose_Section;
 					
 				// Each later visitor is slower by f_Move_Speed.y. Example: .075, .05, .025, then 0
 				// and negative from the fourth on.
@@ -249,12 +249,12 @@ public class Visitors_Manager : Game_Manager {
 
 			// Full coin burst at the bus only on the choose-select screen with no fader, or early
 			// in a fade (t <= .25).
-			if (Scene_Manager.insta.m_current_manager == (Game_Manager)Scene_Manager.insta.m_ChooseSelect_manager && (!_fader || (_fader && _t <= .25f))) {
+			if (Scene_Manager.insta.m_current_manager == Scene_Manager.insta.m_ChooseSelect_manager && (!_fader || (_fader && _t <= .25f))) {
 				_coins = _pers_count;
 				Coin_Manager.insta.StartCoins(true, true, m_Bus.transf, _coins, Global.g_Visitor_Pay * _pers_count, _coin_delay, null, null, ESound.s_Coin_Pay);
 			}
 			else if	(m_Bus_Icon_Transf.gameObject.activeInHierarchy && UI_Manager.insta.m_Bus_Progressor.OnScreen() && (!_fader || (_fader && _t <= .25f))) {
-				if (Scene_Manager.insta.m_current_manager == (Game_Manager)Scene_Manager.insta.m_ChooseAnimal_manager || Scene_Manager.insta.m_current_manager == (Game_Manager)Scene_Manager.insta.m_ChooseSelect_manager)
+				if (Scene_Manager.insta.m_current_manager == Scene_Manager.insta.m_ChooseAnimal_manager || Scene_Manager.insta.m_current_manager == Scene_Manager.insta.m_ChooseSelect_manager)
 					_coins = Mathf.Min(6, Mathf.Max(1, Mathf.RoundToInt(_pers_count / 2)));
 				else
 					_coins = Mathf.Min(3, Mathf.Max(1, Mathf.RoundToInt(_pers_count / 2)));
@@ -334,7 +334,7 @@ public class Visitors_Manager : Game_Manager {
 		// bound.
 		i_moved_Visitors += value ? -1 : 1;
 
-		if (Scene_Manager.insta.m_current_manager == (Game_Manager)Scene_Manager.insta.m_ChooseSelect_manager && Scene_Manager.insta.m_fader.m_active) 
+		if (Scene_Manager.insta.m_current_manager == Scene_Manager.insta.m_ChooseSelect_manager && Scene_Manager.insta.m_fader.m_active) 
 			Check_Visitors_Steps(false);
 	}
 

@@ -284,7 +284,7 @@ public class map_Visitor : GameObj_Base
 					}
 					
 				}
-			}else if(b_ChangeDirection == true)
+			}else if(b_ChangeDirection)
 			{
 				i_movepoint_counter += i_LastDirection;
 				b_ChangeDirection = false;
