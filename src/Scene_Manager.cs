@@ -265,13 +265,13 @@ public class Scene_Manager : MonoBehaviour
         m_fader.AddCBFunc(this, "SwitchMiddle2");
         StartFade(1.0f);
 
-        bool b_notSwithMusic = false;
+        bool b_notSwitchMusic = false;
 
         if ((_new == m_Choose_Animal || _new == m_Choose_Section) && (_old == m_Choose_Section || _old == m_Choose_Animal) || _old == _new)
         {
-            b_notSwithMusic = true;
+            b_notSwitchMusic = true;
         }
-        if (!b_notSwithMusic)
+        if (!b_notSwitchMusic)
         {
             StartCoroutine(m_sound_manager.IAudioFade(false));
         }
@@ -310,7 +310,7 @@ public class Scene_Manager : MonoBehaviour
         m_FinalSalut.Off_Objects();
         MiddleScene(_isFirst);
 
-        m_sound_manager.SetDefaulVolume();
+        m_sound_manager.SetDefaultVolume();
 
         //Turn game 
         if (m_new_Scene != null)

@@ -145,10 +145,10 @@ public class SoundManager : MonoBehaviour
     StartCoroutine(IAudioFade(true));
   }
 
-  public IEnumerator IAudioFade(bool _rize)
+  public IEnumerator IAudioFade(bool _rise)
   {
     float m_volume1 = m_Music.volume;
-    float m_volume2 = (_rize ? m_audioVolume : 0);
+    float m_volume2 = (_rise ? m_audioVolume : 0);
 
     for (float t = 0.0f; t < 1.0f; t += Time.deltaTime / time_fade_music)
     {
@@ -159,7 +159,7 @@ public class SoundManager : MonoBehaviour
 
     m_Music.volume = m_volume2;
 
-    if (_rize)
+    if (_rise)
     {
       m_Music.Play();
     }
@@ -217,7 +217,7 @@ public class SoundManager : MonoBehaviour
     m_AudioSources.Clear();
   }
 
-  public void SetDefaulVolume()
+  public void SetDefaultVolume()
   {
     m_Sound_One.volume = 1f;
     m_Sound_Loop.volume = 1f;
