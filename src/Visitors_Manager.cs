@@ -36,9 +36,9 @@ public class Visitors_Manager : Game_Manager {
 	float f_time_to_go_exit = .5f;
 
 	bool b_call_to_visitors_go_exit;
-	List<map_Visitor>	m_visitors_temp = new List<map_Visitor>();
-	List<map_Visitor>	m_visitors_temp2 = new List<map_Visitor>();
-	List<int>	m_visitors_temp_3 = new List<int>();
+	List<map_Visitor>	m_free_visitors = new List<map_Visitor>();
+	List<map_Visitor>	m_active_visitors = new List<map_Visitor>();
+	List<int>	m_near_visitor_numbers = new List<int>();
 	public float f_visitor_delay = .25f;
 	public Vector2 f_Move_Speed = new Vector2(.075f, .025f);
 	int i_moved_Visitors;
@@ -183,31 +183,31 @@ public class Visitors_Manager : Game_Manager {
 	}
 
 	IEnumerator	ISpawnVisitors() {
-		m_visitors_temp.Clear();
-		m_visitors_temp2.Clear();
+		m_free_visitors.Clear();
+		m_active_visitors.Clear();
 
 		for (int a = 0; a < m_Visitors.Length; a++) {
 			if (!m_Visitors[a].Obj.activeSelf)
-				m_visitors_temp.Add(m_Visitors[a]);
+				m_free_visitors.Add(m_Visitors[a]);
 			else
-				m_visitors_temp2.Add(m_Visitors[a]);
+				m_active_visitors.Add(m_Visitors[a]);
 		}
-		if (m_visitors_temp.Count > 0) {
+		if (m_free_visitors.Count > 0) {
 			int _rndNode = 0;
 			// Spawn count is capped by completed animals. With zero completed, no one spawns, yet
 			// the timer still restarts below.
-			int _pers_count = Mathf.Min(m_visitors_temp.Count, Animals_Manager.insta.g_AnimalsComplited);
+			int _pers_count = Mathf.Min(m_free_visitors.Count, Animals_Manager.insta.g_AnimalsComplited);
 			int _i_offset = 0;
 
 			for (int a = 0; a < _pers_count; a++) {
 				// Random.value can be 1, so rounding covers 0..Count-1 inclusive, with the two end
 				// indexes half as likely.
-				int _rndPers = Mathf.RoundToInt(Random.value * (m_visitors_temp.Count - 1));
+				int _rndPers = Mathf.RoundToInt(Random.value * (m_free_visitors.Count - 1));
 				bool _visible = Scene_Manager.insta.m_Choose_Section.activeSelf && !Scene_Manager.insta.m_fader.m_active || Scene_Manager.insta.m_Choose_Section.activeSelf && Scene_Manager.insta.m_fader.m_active && Scene_Manager.insta.m_new_Scene == Scene_Manager.insta.m_Choose_Section;
 					
 				// Each later visitor is slower by f_Move_Speed.y. Example: .075, .05, .025, then 0
 				// and negative from the fourth on.
-				m_visitors_temp[_rndPers].f_Move_Speed = f_Move_Speed.x - (f_Move_Speed.y * a);
+				m_free_visitors[_rndPers].f_Move_Speed = f_Move_Speed.x - (f_Move_Speed.y * a);
 
 				Vector3 _newOffset;
 				bool _check;
@@ -218,8 +218,8 @@ public class Visitors_Manager : Game_Manager {
 					_newOffset = new Vector3(0f, 0f, -.15f * _i_offset);
 					_check = true;
 
-					for (int b = 0; b < m_visitors_temp2.Count; b++) {
-						if (m_visitors_temp2[b].m_Offset == _newOffset) {
+					for (int b = 0; b < m_active_visitors.Count; b++) {
+						if (m_active_visitors[b].m_Offset == _newOffset) {
 							_check = false;
 							break;
 						}	
@@ -228,11 +228,11 @@ public class Visitors_Manager : Game_Manager {
 					_i_offset++;
 				} while (!_check);
 				
-				m_visitors_temp[_rndPers].m_Offset = _newOffset;
+				m_free_visitors[_rndPers].m_Offset = _newOffset;
 
 				VisitorStop(false);
-				m_visitors_temp[_rndPers].Spawn(m_Node_Manager.m_Nodes[_rndNode]._first_points, m_Node_Manager.m_Nodes[_rndNode]._points, _visible);
-				m_visitors_temp.RemoveAt(_rndPers);
+				m_free_visitors[_rndPers].Spawn(m_Node_Manager.m_Nodes[_rndNode]._first_points, m_Node_Manager.m_Nodes[_rndNode]._points, _visible);
+				m_free_visitors.RemoveAt(_rndPers);
 
 				_rndNode++;
 				if (_rndNode >= m_Node_Manager.m_Nodes.Length)
@@ -283,7 +283,7 @@ public class Visitors_Manager : Game_Manager {
 		for (int a = 0; a < m_Visitors.Length; a++) 
 			if (m_Visitors[a].Obj.activeSelf) {
 				m_Visitors[a].m_Body_Obj.SetActive(!value);
-				m_Visitors[a].ChageDirection();
+				m_Visitors[a].ChangeDirection();
 
 				if (m_Visitors[a].e_idle_state != map_Visitor.EIdle.stay)
 					i_moved_Visitors++;
@@ -345,7 +345,7 @@ public class Visitors_Manager : Game_Manager {
 	}
 
 	public List<int>	GetVisitorsNearPoints(Transform[] _points) {	// ищем по точкам, и возвращаем индексы найденых посетителей
-		m_visitors_temp_3.Clear();
+		m_near_visitor_numbers.Clear();
 
 		for (int a = 0; a < m_Visitors.Length; a++) {
 			if (m_Visitors[a].Obj.activeSelf) {
@@ -361,11 +361,11 @@ public class Visitors_Manager : Game_Manager {
 				}
 
 				if (_find)
-					m_visitors_temp_3.Add(m_Visitors[a].i_visitor_number);
+					m_near_visitor_numbers.Add(m_Visitors[a].i_visitor_number);
 			}
 		}
 		// Returns the shared list, which the next call clears; callers must copy it to keep the
 		// result.
-		return m_visitors_temp_3;
+		return m_near_visitor_numbers;
 	}
 }

@@ -27,14 +27,14 @@ public class map_Bus_Progress_Bar : GameObj_Base
 
     }
 	
-	public void UpdateBar(float _distance)
+	public void UpdateBar(float _progress)
 	{
         if (m_enabled)
         {
-            m_Progressor_Sprite.size = new Vector2(m_Progress_Sprite_Size.x * _distance, m_Progress_Sprite_Size.y);
+            m_Progressor_Sprite.size = new Vector2(m_Progress_Sprite_Size.x * _progress, m_Progress_Sprite_Size.y);
             // Mixes a world-space length with local x, so this is only consistent while the bar's
             // parent is unscaled.
-            bar_Bus_Icon.localPosition = new Vector3(m_Point1.localPosition.x + f_distance * _distance, bar_Bus_Icon.localPosition.y, bar_Bus_Icon.localPosition.z);
+            bar_Bus_Icon.localPosition = new Vector3(m_Point1.localPosition.x + f_distance * _progress, bar_Bus_Icon.localPosition.y, bar_Bus_Icon.localPosition.z);
         }
 	}
 }

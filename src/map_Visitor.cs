@@ -114,7 +114,7 @@ public class map_Visitor : GameObj_Base
         Obj.SetActive(true);
         m_enabled = true;
 		
-		ChageDirection(v_dir);
+		ChangeDirection(v_dir);
 		
 		if(b_OrderLayer) SetOrderLayer();
     }
@@ -130,12 +130,12 @@ public class map_Visitor : GameObj_Base
         }
     }
 	
-    public void ChageDirection()
+    public void ChangeDirection()
     {
-        ChageDirection(v_dir);
+        ChangeDirection(v_dir);
     }
 
-    private void ChageDirection(Vector2 _dir)
+    private void ChangeDirection(Vector2 _dir)
     {
         transf.position = new Vector3(transf.position.x, transf.position.y, m_Last_Point.position.z) + m_Offset;
 
@@ -302,7 +302,7 @@ public class map_Visitor : GameObj_Base
 		if(Obj.activeSelf)
         {
             MakeDirection(m_Last_Point , m_Move_Points[i_movepoint_counter]);
-            ChageDirection(v_dir);
+            ChangeDirection(v_dir);
         }
 	}
 
