@@ -85,11 +85,11 @@ public class Animals_Manager : GameObj_Base {
 
 				// Two digit characters make one value, e.g. '4','2' gives 42; a non-digit
 				// character reads as 0.
-				_food = Mathf.Clamp ((float)(StringToInt (_load [1]) * 10 + StringToInt (_load [2])), 0.0f, 99.0f);
+				_food = Mathf.Clamp ((float)(CharToInt (_load [1]) * 10 + CharToInt (_load [2])), 0.0f, 99.0f);
 
-				_clean = Mathf.Clamp ((float)(StringToInt (_load [3]) * 10 + StringToInt (_load [4])), 0.0f, 99.0f);
+				_clean = Mathf.Clamp ((float)(CharToInt (_load [3]) * 10 + CharToInt (_load [4])), 0.0f, 99.0f);
 
-				_remont = Mathf.Clamp ((float)(StringToInt (_load [5]) * 10 + StringToInt (_load [6])), 0.0f, 99.0f);
+				_remont = Mathf.Clamp ((float)(CharToInt (_load [5]) * 10 + CharToInt (_load [6])), 0.0f, 99.0f);
 			}
 
 			g_AnimalsComplited += (_onMap) ? 1 : 0;
@@ -211,7 +211,7 @@ public class Animals_Manager : GameObj_Base {
 	/// <summary>
 	/// Maps '0'..'9' to its digit; any other character gives 0.
 	/// </summary>
-	private int StringToInt(char _value) {
+	private int CharToInt(char _value) {
 
 		int _result = 0;
 

@@ -102,8 +102,8 @@ public class Coin_Manager : GameObj_Base
         // gains while the shop is on screen.
         if (_money >= 0) SoundManager.insta.PlaySound(ESound.s_Coin_Pay);
         m_Coin_Scale.StartScale();
-        bool _yesshop = UI_Manager.insta.m_coin_Shop.OnScreen();
-        if (_money > 0 && _yesshop)
+        bool _shopOnScreen = UI_Manager.insta.m_coin_Shop.OnScreen();
+        if (_money > 0 && _shopOnScreen)
         {
             m_Coin_PS.Play();
         }
@@ -113,7 +113,7 @@ public class Coin_Manager : GameObj_Base
             Global.g_Player_Money += _money;
             PlayerPrefs.SetInt(Global.str_Moneys, Global.g_Player_Money);
             m_TextCoins.text = Global.g_Player_Money.ToString();
-            if (_yesshop) m_Text_Scale.StartScale();
+            if (_shopOnScreen) m_Text_Scale.StartScale();
         }
     }
     #endregion Coin Control to and from Shop

@@ -39,7 +39,7 @@ public class Game_Manager : MonoBehaviour
     #endregion# Just To Activate/Deactivate
 
     #region# Back to Choose Animal Pillow
-    protected bool m_back_buttom_pressed;
+    protected bool m_back_button_pressed;
     #endregion# Back to Choose Animal Pillow
 
     #region# Inited Once
@@ -69,7 +69,7 @@ public class Game_Manager : MonoBehaviour
         m_JobCounter = 0;
         // Set to -1 so the first NextItemActivation moves item 0.
         i_current_item = -1;
-        m_back_buttom_pressed = false;
+        m_back_button_pressed = false;
 
         for (int i = 0; i < m_all_GameObj.Length; i++)
         {
@@ -94,7 +94,7 @@ public class Game_Manager : MonoBehaviour
 
     public virtual void BackButton()
     {
-        m_back_buttom_pressed = true;
+        m_back_button_pressed = true;
         if (b_CoinShopAtStart)
         {
             UI_Manager.insta.m_coin_Shop.GetAway();
