@@ -36,7 +36,7 @@ public class C_Finger : TouchReceiver
 
     public bool m_AutoDisable;
 
-    bool m_toched;
+    bool m_touched;
 
     int i_DisableCountTarget;
     int i_DisableCount;
@@ -55,7 +55,7 @@ public class C_Finger : TouchReceiver
 
         transf.localScale = Vector3.one;
 
-        m_toched = false;
+        m_touched = false;
 
         if (SoundManager.insta != null)
         {
@@ -109,7 +109,7 @@ public class C_Finger : TouchReceiver
         // completes only once.
         if (f_TouchTime == 0)
         {
-            if (!m_toched)
+            if (!m_touched)
             {
                 if (gesture.type == m_BreakType)
                 {
@@ -117,7 +117,7 @@ public class C_Finger : TouchReceiver
                 }
             }
         }
-        else if (!m_toched)
+        else if (!m_touched)
         {
             if (gesture.type == CGesture.EType.none)
             {
@@ -137,7 +137,7 @@ public class C_Finger : TouchReceiver
     IEnumerator IDelayedOnTapped()
     {
         yield return new WaitForSeconds(f_TouchTime);
-        if (!m_toched) OnTapped();
+        if (!m_touched) OnTapped();
     }
 
     IEnumerator IDelayedChangePos()
@@ -160,10 +160,10 @@ public class C_Finger : TouchReceiver
 
 	private void OnTapped()
 	{
-        m_toched = true;
+        m_touched = true;
 
         // This stops a new coroutine instance, not the running pulse; the pulse stops repeating
-        // only through the m_toched check.
+        // only through the m_touched check.
         StopCoroutine(DelayedScale(m_Time, 0));
 
 		if (m_sender != null && m_function != null)
@@ -208,7 +208,7 @@ public class C_Finger : TouchReceiver
 
         if (i_DisableCountTarget == 0)
         {
-            if (!m_toched && m_loop)
+            if (!m_touched && m_loop)
             {
                 StartCoroutine(DelayedScale(m_Time, 0));
             }
@@ -220,7 +220,7 @@ public class C_Finger : TouchReceiver
             {
                 Obj.SetActive(false);
             }
-            else if (!m_toched && m_loop)
+            else if (!m_touched && m_loop)
             {
                 StartCoroutine(DelayedScale(m_Time, 0));
             }
