@@ -29,12 +29,12 @@ public class CGesture
         type = EType.none;
     }
 
-    public CGesture(Vector2 start, Vector2 end, float time, int cap)
+    public CGesture(Vector2 start, Vector2 end, float time, int count)
     {
         startPoint = start;
         endPoint = end;
         timeTap = time;
-        tapCount = cap;
+        tapCount = count;
         phase = TouchPhase.Ended;
 
         SetType();
@@ -61,9 +61,6 @@ public class CGesture
             type = EType.none;
         }
 
-        if (type == EType.tap)
-            return true;
-
-        return false;
+        return type == EType.tap;
     }
 }
