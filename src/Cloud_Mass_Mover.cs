@@ -25,7 +25,7 @@ public class Cloud_Mass_Mover : GameObj_Base {
 
 		// The direction is fixed at Init; changing f_move_speed's sign later does not change which
 		// edge wraps.
-		b_FromLeft_To_Right = (f_move_speed.x > 0) ? true : false;
+		b_FromLeft_To_Right = f_move_speed.x > 0;
 	}
 
 	private void LateUpdate ()

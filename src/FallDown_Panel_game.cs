@@ -71,7 +71,7 @@ public class FallDown_Panel_game : GameObj_Base
 	
 	public void DisablePanel(CButton_Prm _m_params)
 	{
-		m_Game_Manager.m_Playing = (_m_params._int == 0) ? false : true;
+		m_Game_Manager.m_Playing = _m_params._int != 0;
 		for (int i=0; i<m_childsButtons.Length; i++)
 			m_childsButtons[i].b_activated = false;		
 		m_Mover.b_AutoDisable = true;
