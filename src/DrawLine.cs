@@ -159,8 +159,8 @@ public class DrawLine : GameObj_Base
                 // rewrites all 50 renderer positions.
                 if (pointsList.Count > i_MaxLen)
                 {
-                    int __accles = pointsList.Count - i_MaxLen;
-                    for (int i = 0; i < __accles; i++)
+                    int __excess = pointsList.Count - i_MaxLen;
+                    for (int i = 0; i < __excess; i++)
                         pointsList.RemoveAt(0);
 
                     for (int i = 0; i < i_MaxLen; i++)
