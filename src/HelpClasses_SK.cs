@@ -77,33 +77,33 @@ public class C_Animation
     /// </summary>
     public bool NextFrame()
     {
-        bool b = false;
-        int tempFrame = m_currentFrame;
+        bool stillPlaying = false;
+        int prevFrame = m_currentFrame;
         // b_last_Frame is set only when index Length-1 is reached, so in reverse playback it never
         // marks the end.
         m_currentFrame += m_forward ? 1 : -1;
         int fLast = m_Frames.Length - 1;
-        b_last_Frame = m_currentFrame == fLast ? true : false;
+        b_last_Frame = m_currentFrame == fLast;
         if (m_currentFrame >= 0 && m_currentFrame <= fLast)
         {
-            m_Frames[tempFrame].SetActive(false);
+            m_Frames[prevFrame].SetActive(false);
             m_Frames[m_currentFrame].SetActive(true);
-            b = true;
+            stillPlaying = true;
         }
         else if (m_Loop)
         {
             // When looping, playback wraps to the first frame in play direction; without looping,
             // the last shown frame stays visible.
             m_currentFrame = m_forward ? 0 : m_Frames.Length - 1;
-            m_Frames[tempFrame].SetActive(false);
+            m_Frames[prevFrame].SetActive(false);
             m_Frames[m_currentFrame].SetActive(true);
-            b = true;
+            stillPlaying = true;
         }
         else
         {
-            b = false;
+            stillPlaying = false;
         }
-        return b;
+        return stillPlaying;
     }
 
     public void SetColor(Color _color)
