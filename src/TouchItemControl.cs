@@ -124,18 +124,18 @@ public class TouchItemControl : TouchReceiver
         Vector3 _pos1 = _item.transf.localPosition;
         Vector3 _pos2 = _pos1 + _item.m_ItemOffset;
 
-        Vector3 _pos3 = m_item_Scale = _item.transf.localScale;
-        Vector3 _pos4 = _pos3 + _item.m_Item_ScaleOffset;
-        bool _scale = _item.m_Item_ScaleOffset == Vector3.zero ? false : true;
+        Vector3 _scale1 = m_item_Scale = _item.transf.localScale;
+        Vector3 _scale2 = _scale1 + _item.m_Item_ScaleOffset;
+        bool _doScale = _item.m_Item_ScaleOffset != Vector3.zero;
 
         for (float t = 0; t < 1f; t += Time.deltaTime / 0.1f)
         {
             _item.transf.localPosition = Vector3.Lerp(_pos1, _pos2, t);
-            if (_scale) _item.transf.localScale = Vector3.Lerp(_pos3, _pos4, t);
+            if (_doScale) _item.transf.localScale = Vector3.Lerp(_scale1, _scale2, t);
             yield return null;
         }
         _item.transf.localPosition = _pos2;
-        if (_scale) _item.transf.localScale = _pos4;
+        if (_doScale) _item.transf.localScale = _scale2;
     }
 
     /// <summary>
@@ -144,16 +144,16 @@ public class TouchItemControl : TouchReceiver
     /// </summary>
     IEnumerator IItemBackScale(G_Following_Item _item)
     {
-        Vector3 _pos3 = _item.transf.localScale;
-        Vector3 _pos4 = m_item_Scale;
-        bool _scale = _item.m_Item_ScaleOffset == Vector3.zero ? false : true;
+        Vector3 _scale1 = _item.transf.localScale;
+        Vector3 _scale2 = m_item_Scale;
+        bool _doScale = _item.m_Item_ScaleOffset != Vector3.zero;
 
         for (float t = 0; t < 1f; t += Time.deltaTime / 0.1f)
         {           
-            if (_scale) _item.transf.localScale = Vector3.Lerp(_pos3, _pos4, t);
+            if (_doScale) _item.transf.localScale = Vector3.Lerp(_scale1, _scale2, t);
             yield return null;
         }
-        if (_scale) _item.transf.localScale = _pos4;
+        if (_doScale) _item.transf.localScale = _scale2;
     }
 
     #endregion# TouchItem
