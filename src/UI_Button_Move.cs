@@ -128,7 +128,7 @@ public class UI_Button_Move : GameObj_Base {
 
     public void GetAway()
     {
-        if (!Obj.activeSelf) return; ;
+        if (!Obj.activeSelf) return;
         if (OnScreen()) StartCoroutine(IMoveAway());
     }
 
@@ -157,6 +157,6 @@ public class UI_Button_Move : GameObj_Base {
     {
         // Exact Vector3 equality: only a button snapped fully to screenPos counts as on screen,
         // not one mid-slide.
-        return transf.localPosition == screenPos ? true : false;
+        return transf.localPosition == screenPos;
     }
 }

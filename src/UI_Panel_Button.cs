@@ -92,7 +92,7 @@ public class UI_Panel_Button : GameObj_Base {
 		transf.localPosition = _pos2;
 		// A button is pressable only once it rests on screen; sliding back to the start leaves it
 		// disabled.
-		m_enabled = transf.localPosition == m_Start_Pos ? false : true;
+		m_enabled = transf.localPosition != m_Start_Pos;
 	}
 
 	IEnumerator	IPressed_Scale() {
