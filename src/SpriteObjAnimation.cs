@@ -94,14 +94,12 @@ public class SpriteObjAnimation : GameObj_Base
     /// </summary>
     public void Pause(bool value)
     {
-        bool pause = true;
-
         if (!value)
         {
             if (m_state == EState.pause)
                 m_state = EState.play;
         }
-        else if (value == pause)
+        else if (value)
         {
             if (m_state == EState.play)
                 m_state = EState.pause;
