@@ -70,15 +70,15 @@ public class SinColorBlinkers : GameObj_Base
     {
         if (!m_enabled) return;
 
-        var lerpStep = Time.deltaTime;
+        var dt = Time.deltaTime;
 
-        yAngle += lerpStep * f_ColorSpeed;
+        yAngle += dt * f_ColorSpeed;
 
         for (int i = 0; i < m_render.Length; i++)
         {
             // The sine of the angle in degrees is mapped from -1..1 to 0..1 for the lerp;
             // f_ColorSpeed is degrees per second, so 100 gives one blink in 3.6 s.
-            m_render[i].color = Color.Lerp(m_Color1, m_Color2, Mathf.Sin(0.017453292f * yAngle) * 0.5f + 0.5f);           
+            m_render[i].color = Color.Lerp(m_Color1, m_Color2, Mathf.Sin(Mathf.Deg2Rad * yAngle) * 0.5f + 0.5f);           
         }
         if (i_disableBlinkCounter > 0) 
         {

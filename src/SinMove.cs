@@ -44,10 +44,10 @@ public class SinMove : GameObj_Base
     {
         if (!m_enable) return;
 
-        float lerpStep = Time.deltaTime;
+        float dt = Time.deltaTime;
 
         // ySpeed is in radians per second, so 1 gives one full bob about every 6.28 s.
-        yAngle += lerpStep * ySpeed;
+        yAngle += dt * ySpeed;
 
         transf.position = new Vector3 (startPos.x, startPos.y + Mathf.Sin(yAngle) * yAmpl, zPos);
     }
