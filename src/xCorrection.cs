@@ -36,7 +36,7 @@ public class xCorrection : MonoBehaviour
     public void XposCorrection2()
     {
         // Anchor 0 is UpperLeft; only x is taken from the screen edge, y and z are kept.
-        if (m_Anchor == 0) transform.position = new Vector3(Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0)).x, transform.position.y, transform.position.z);
+        if (m_Anchor == TextAnchor.UpperLeft) transform.position = new Vector3(Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0)).x, transform.position.y, transform.position.z);
         else if (m_Anchor == TextAnchor.UpperCenter) transform.position = new Vector3(Camera.main.ScreenToWorldPoint(new Vector3(Screen.width/2, 0, 0)).x, transform.position.y, transform.position.z);
         else if (m_Anchor == TextAnchor.UpperRight) transform.position = new Vector3(Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x, transform.position.y, transform.position.z);
 
