@@ -79,7 +79,6 @@ public class Game_LevelEndSalut : TouchReceiver {
     IEnumerator IBaloonsMove(float _delay, int _baloons) 
     {
         SoundManager.insta.PlaySound(a_spawnSound);
-        int _baloon_counter = 0;
         for (int i = 0; i < _baloons; i++)
         {
             // When every balloon is in flight the spawn is skipped without a delay, so fewer than
@@ -92,7 +91,6 @@ public class Game_LevelEndSalut : TouchReceiver {
                 // past the screen edge.
                 Vector3 _endPos = new Vector3(Random.Range(v_Xrange.x*1.25f, v_Xrange.y*1.25f), _baloon.transf.position.y + 3.0f, _baloon.transf.position.z);
                 _baloon.StartMove(_endPos);
-                _baloon_counter++;
                 yield return new WaitForSeconds(_delay);
             }
         }
@@ -100,16 +98,16 @@ public class Game_LevelEndSalut : TouchReceiver {
 
     Baloon_Final GetFreeBaloon()
     {
-        Baloon_Final m_baloon = null;
+        Baloon_Final _baloon = null;
         for (int i = 0; i < m_Baloons.Length; i++)
         {
             if (!m_Baloons[i].gameObject.activeSelf) 
             {
-                m_baloon = m_Baloons[i];
+                _baloon = m_Baloons[i];
                 break;
             }
         }
-        return m_baloon;
+        return _baloon;
     }
 
     IEnumerator IParticles(float _delay, int _particles) 
