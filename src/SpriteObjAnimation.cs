@@ -160,7 +160,7 @@ public class SpriteObjAnimation : GameObj_Base
     /// Runs once per timer expiry. NextFrame returning false means the animation ran out, which can
     /// disable the object.
     /// </summary>
-    void IPlayAnimation()
+    void StepAnimation()
     {
 
         if (m_state == EState.play)
@@ -202,7 +202,7 @@ public class SpriteObjAnimation : GameObj_Base
         {
             if (t_Delay.Update(Find.dt))
             {
-                IPlayAnimation();
+                StepAnimation();
             }
         }
     }
