@@ -46,8 +46,8 @@ public class InputRaycast : TouchReceiver
                     {
                         // ButtonBase wins when an object carries both components; the panel button
                         // is only tried when ButtonBase is absent.
-                        UI_Panel_Button _buton = hit.collider.gameObject.GetComponent<UI_Panel_Button>();
-                        if (_buton != null) _buton.ButtonPressed();
+                        UI_Panel_Button _panelBut = hit.collider.gameObject.GetComponent<UI_Panel_Button>();
+                        if (_panelBut != null) _panelBut.ButtonPressed();
                     }
                 }
             }
