@@ -304,7 +304,7 @@ public class Game_9_Manager : Game_Manager
         m_Playing = false;
         InputClass.insta.RemoveController(m_Dolphin);
         // Stops the dolphin falling behind the menu.
-        m_Dolphin.Stoppped();
+        m_Dolphin.Stopped();
         base.BackButton();
     }
 }

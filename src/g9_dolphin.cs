@@ -132,7 +132,7 @@ public class g9_dolphin : TouchReceiver
             t += Time.deltaTime / 0.5f;
         }
         yield return new WaitForSeconds(2f);
-        Stoppped();
+        Stopped();
     }
 
     void OnDisable()
@@ -140,7 +140,7 @@ public class g9_dolphin : TouchReceiver
         b_Playing = false;
     }
 
-    public void Stoppped()
+    public void Stopped()
     {
         m_Rig.gravityScale = 0f;
         m_Rig.velocity = Vector2.zero;
