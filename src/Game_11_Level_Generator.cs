@@ -123,7 +123,7 @@ public class Game_11_Level_Generator : GameObj_Base {
 
     // Random.Range on floats is inclusive at both ends, so rounding a range of (2, 4) gives 2, 3
     // or 4, with 2 and 4 each about half as likely as 3.
-    tag1:
+    retry_layout:
         int _obstacle_size = Mathf.RoundToInt(Random.Range(m_current_level_info._obstacle_count.x, m_current_level_info._obstacle_count.y));
 
         //Clear visible and ready to use obstacles
@@ -142,12 +142,12 @@ public class Game_11_Level_Generator : GameObj_Base {
         // inactive stones.
         while (_obstacle_size > 0) {
 
-        tag2:
+        pick_cell:
             //Заполнение сетки позиций камней
             int _x = Random.Range(1, m_cells_size.x - 2);
             int _y = Random.Range(1, m_cells_size.y - 2);
             if (!b_Cells[_x, _y]) {
-                goto tag2;
+                goto pick_cell;
             }
             // Example: with 4 free stones, Random.value * 3 rounded gives 0 to 3, so the first and
             // last indices are picked less often.
@@ -197,7 +197,7 @@ public class Game_11_Level_Generator : GameObj_Base {
                 b_Cells[m_cells_temp[i].x, m_cells_temp[i].y] = true;
             }
             _retries++;
-            goto tag1;
+            goto retry_layout;
         }
     }
 
@@ -208,7 +208,7 @@ public class Game_11_Level_Generator : GameObj_Base {
     private void GenerateBushes() {
         int _retries = 0;
 
-    tag1:
+    retry_layout:
         int _bush_size = Mathf.RoundToInt(Random.Range(m_current_level_info._bush_count.x, m_current_level_info._bush_count.y));
 
         //Clear visible and ready to use obstacles
@@ -225,12 +225,12 @@ public class Game_11_Level_Generator : GameObj_Base {
 
         while (_bush_size > 0) {
 
-        tag2:
+        pick_cell:
             //Заполнение сетки позиций кустов
             int _x = Random.Range(0, m_cells_size.x - 1);
             int _y = Random.Range(0, m_cells_size.y - 1);
             if (!b_Cells[_x, _y] || !b_Cells[_x + 1, _y] || !b_Cells[_x + 1, _y + 1] || !b_Cells[_x, _y + 1]) {
-                goto tag2;
+                goto pick_cell;
             }
             int _OTindex = Mathf.RoundToInt(Random.value * (m_obst_temp.Count - 1));
             // The midpoint of opposite corners is the centre of the 2x2 block: cells (0,0) and
@@ -283,7 +283,7 @@ public class Game_11_Level_Generator : GameObj_Base {
                 b_Cells[m_cells_temp[i].x, m_cells_temp[i].y] = true;
             }
             _retries++;
-            goto tag1;
+            goto retry_layout;
         }
     }
 
@@ -294,7 +294,7 @@ public class Game_11_Level_Generator : GameObj_Base {
     private void GenerateFoods() {
         int _retries = 0;
 
-    tag1:
+    retry_layout:
         int _food_size = m_current_level_info._food_count;
 
         //Clear visible and ready to use obstacles
@@ -311,12 +311,12 @@ public class Game_11_Level_Generator : GameObj_Base {
 
         while (_food_size > 0) {
 
-        tag2:
+        pick_cell:
             //Заполнение сетки позиций конфет
             int _x = Random.Range(0, m_cells_size.x - 1);
             int _y = Random.Range(0, m_cells_size.y - 1);
             if (!b_Cells[_x, _y]) {
-                goto tag2;
+                goto pick_cell;
             }
             int _OTindex = Mathf.RoundToInt(Random.value * (m_obst_temp.Count - 1));
             m_obst_temp[_OTindex].transf.position = v_CellsPos[_x, _y] + m_obst_temp[_OTindex].m_Offset;
@@ -362,7 +362,7 @@ public class Game_11_Level_Generator : GameObj_Base {
                 b_Cells[m_cells_temp[i].x, m_cells_temp[i].y] = true;
             }
             _retries++;
-            goto tag1;
+            goto retry_layout;
         }
     }
 
