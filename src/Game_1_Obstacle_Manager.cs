@@ -188,13 +188,13 @@ public class Game_1_Obstacle_Manager : GameObj_Base {
 
 		if (m_birds_temp.Count > 0) {
 			int _bird_index = Mathf.RoundToInt (Random.value * (m_birds_temp.Count - 1));
-			float _target_trigger_dist_mult = 4f;
+			float _bird_height_mult = 4f;
 			// Bird heights are the first branch heights times 4 on each side; the bird starts on
 			// the spawn side and gets the other side as its second point.
-			m_birds_temp[_bird_index].transf.position = new Vector3 (Scene_Manager.insta.m_AnchorRight.position.x + 0.4f, _up ? m_Vetki_Up[0].transf.position.y * _target_trigger_dist_mult : m_Vetki_Down[0].transf.position.y * _target_trigger_dist_mult, m_birds_temp[_bird_index].transf.position.z);
+			m_birds_temp[_bird_index].transf.position = new Vector3 (Scene_Manager.insta.m_AnchorRight.position.x + 0.4f, _up ? m_Vetki_Up[0].transf.position.y * _bird_height_mult : m_Vetki_Down[0].transf.position.y * _bird_height_mult, m_birds_temp[_bird_index].transf.position.z);
 			m_birds_temp[_bird_index].transf.SetParent (m_Road_transf);
-			m_birds_temp[_bird_index].Spawn (new Vector2(_up ? m_Vetki_Up[0].transf.position.y * _target_trigger_dist_mult : m_Vetki_Down[0].transf.position.y * _target_trigger_dist_mult,
-				!_up ? m_Vetki_Up[0].transf.position.y * _target_trigger_dist_mult : m_Vetki_Down[0].transf.position.y * _target_trigger_dist_mult));
+			m_birds_temp[_bird_index].Spawn (new Vector2(_up ? m_Vetki_Up[0].transf.position.y * _bird_height_mult : m_Vetki_Down[0].transf.position.y * _bird_height_mult,
+				!_up ? m_Vetki_Up[0].transf.position.y * _bird_height_mult : m_Vetki_Down[0].transf.position.y * _bird_height_mult));
 		}
 	}
 }

@@ -95,7 +95,7 @@ public class Game_7_Manager : Game_Manager
 			{
 				for (int j = 0; j < m_Generator.m_Obstacles [i]._obstacles.Length; j++) 
 				{
-					float _distance = (m_Generator.m_Obstacles [i]._obstacles [j].transf.position - Vector3.zero).magnitude;
+					float _distance = m_Generator.m_Obstacles [i]._obstacles [j].transf.position.magnitude;
 
 					if (_distance < _length) 
 					{
